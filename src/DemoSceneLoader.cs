@@ -1,0 +1,92 @@
+using UnityEngine;
+
+/// <summary>
+/// This class is used to load and show the different demonstration scenes.
+/// </summary>
+public class DemoSceneLoader : SceneLoader, IDemo {
+
+    public GameObject DemoGUI;
+
+    private DemoInterface currentDemo;
+
+    public override void SetupSubScene(SceneRoot subroot) {
+        base.SetupSubScene(subroot);
+        // Sub scenes without a DemoInterface leave every button and slider call below without
+        // effect.
+        currentDemo = subroot.GetComponent<DemoInterface>();
+
+        if (currentDemo == null) {
+            return;
+        }
+
+        currentDemo.InitCamerator(DemoGUI.GetComponentInChildren<Camera>(), DemoGUI);
+        // Resets the new demo to slider position 0.
+        currentDemo.OnSliderChanged(0);
+
+    }
+
+    public override void LoadScene(string name) {
+        bool isloaded = true;
+
+        // Removes "Demo GUI start" objects before loading; leaves as soon as none is found.
+        while (isloaded) {
+
+            GameObject g = null;
+            if (GameObject.Find("Demo GUI start") != null) {
+                g = GameObject.Find("Demo GUI start").gameObject;
+
+            }
+
+            if (GameObject.Find("Demo GUI start") == null) {
+                base.LoadScene(name);
+                return;
+            }
+
+            Destroy(g);
+
+            if (GameObject.Find("Demo GUI start").gameObject != null) {
+                isloaded = false;
+            }
+        }
+
+
+        base.LoadScene(name);
+    }
+
+
+
+    public void OnCam0ButtonClick() {
+        if (currentDemo != null) {
+            currentDemo.OnCam0ButtonClick();
+        }
+    }
+    public void OnCam1ButtonClick() {
+        if (currentDemo != null) {
+            currentDemo.OnCam1ButtonClick();
+        }
+    }
+
+    public void OnLightButtonClick() {
+        if (currentDemo != null) {
+            currentDemo.OnLightButtonClick();
+        }
+    }
+    public void OnInfoButtonClick() {
+        if (currentDemo != null) {
+            currentDemo.OnInfoButtonClick();
+        }
+    }
+
+    public void OnSliderChanged(float f) {
+        if (currentDemo != null) {
+            currentDemo.OnSliderChanged(f);
+        }
+    }
+
+    public bool IsInfoActive() {
+        if (currentDemo != null) {
+            return currentDemo.IsInfoActive();
+        }
+        return false;
+    }
+}
