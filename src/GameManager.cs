@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using Debug = UnityEngine.Debug;
 
 public class GameManager : MonoBehaviour
 {

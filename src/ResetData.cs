@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void ResetDataEventHandler();
-
 public class ResetData : MonoBehaviour
 {
 	public int starsAfterReset = 5;

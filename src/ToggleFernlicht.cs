@@ -154,14 +154,14 @@ public class ToggleFernlicht : MonoBehaviour {
 				Debug.Log("1");
 			}
 			else
-			if(!automaticLight && myAutopilot != null && myAutopilot.currentRoadController.roadType != Roadtype.City)
+			if(!automaticLight && myAutopilot != null && myAutopilot.currentRoadController.roadType != RoadBuilder.RoadType.City)
 			{
 				// The city check uses currentRoadController without a null check, so a press
 				// before a road exists throws.
 				newLightStatus = Lightstatus.Fernlicht;
 			}
 			else
-			if(myAutopilot.currentRoadController.roadType == Roadtype.City)
+			if(myAutopilot.currentRoadController.roadType == RoadBuilder.RoadType.City)
 			{
 				// High beam in the city still turns on, but it shows a message and adds a penalty
 				// of 5.

@@ -98,7 +98,7 @@ public class TurnLight : BaseLight
 		}
 
 		// Cornering light works only on highways; elsewhere only the manual switch is handled.
-		if (player != null && player.GetCurrentRoadType() != RoadType.HW)
+		if (player != null && player.GetCurrentRoadType() != RoadBuilder.RoadType.Motorway)
 			return;
 
 		//get current profile
