@@ -30,7 +30,11 @@ namespace UnityEngine
 		// Clears every object and all engine state (tests start from nothing).
 		public static void Reset()
 		{
-			foreach (GameObject go in Objects()) go.destroyed = true;
+			foreach (GameObject go in Objects())
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			coroutines.Clear();
 			pendingDestroy.Clear();
@@ -320,6 +324,15 @@ namespace UnityEngine
 				LoadNow(additive ? load.Key.Substring(1) : load.Key, additive);
 				load.Value.finished = true;
 			}
+		}
+
+		// Ends the game as Unity does on quit: every object is disabled and destroyed, and the
+		// player prefs are written.
+		public static void Quit()
+		{
+			foreach (GameObject go in Objects())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+			PlayerPrefs.Save();
 		}
 
 		// Replaces every object not kept by DontDestroyOnLoad, unless additive, and builds the scene.

@@ -1,0 +1,25 @@
+using Xunit;
+
+public class LanguageTests
+{
+	[Fact]
+	public void TextsFollowTheSystemLanguageWithAMarkerForMissingKeys()
+	{
+		World.Start("de_DE.UTF-8");
+		Assert.Equal("Fahrbahn verlassen!", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
+
+		World.Start("en_US.UTF-8");
+		Assert.Equal("Off the road!", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
+		Assert.Equal("no Text found for input Unbekannt", LanguageManager.instance.GetText("Unbekannt"));
+	}
+
+	[Fact]
+	public void AStoredLanguageWinsOverTheSystemOne()
+	{
+		World.Start("en_US.UTF-8");
+		UnityEngine.PlayerPrefs.SetString("language", "Chinese");
+		UnityEngine.PlayerPrefs.Save();
+		World.Restart("en_US.UTF-8");
+		Assert.Equal("驶出车道！", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
+	}
+}
