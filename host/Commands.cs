@@ -112,12 +112,20 @@ public static class Commands
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(MonoBehaviour)))
 		{
 			MonoBehaviour b = (MonoBehaviour)o;
-			if (b is UILabel && b.enabled) s.AppendLine("label " + b.name + ": " + ((UILabel)b).text);
+			if (b is UILabel && b.enabled && Shown(b.transform)) s.AppendLine("label " + b.name + ": " + ((UILabel)b).text);
 			string n = b.name;
-			if (!pressable.Contains(n) && TakesPresses(b)) pressable.Add(n);
+			if (!pressable.Contains(n) && Shown(b.transform) && TakesPresses(b)) pressable.Add(n);
 		}
 		s.AppendLine("pressable: " + string.Join(" | ", pressable));
 		return s.ToString();
+	}
+
+	// Under an inactive object nothing is drawn.
+	static bool Shown(Transform t)
+	{
+		for (; t != null; t = t.parent)
+			if (!t.gameObject.active) return false;
+		return true;
 	}
 
 	static bool TakesPresses(MonoBehaviour b)

@@ -12,6 +12,7 @@ public static partial class Scenes
 		Application.SetLevelOrder("Main", "StartScreen", "MapBuilder", "Game", "Demo GUI");
 		Engine.RegisterScene("Main", MainScene);
 		Engine.RegisterScene("StartScreen", StartScreen);
+		Engine.RegisterScene("Game", GameScene);
 	}
 
 	static readonly int GuiLayer = LayerMask.NameToLayer("GUI");

@@ -31,7 +31,7 @@ public class Player : MonoBehaviour
     {
         vehicle = gameObject.GetComponent<Vehicle>();
         autopilot = gameObject.GetComponent<Autopilot>();
-        autopilot.gameObject.active = false;
+        autopilot.enabled = false;
         switch (PlayerPrefs.GetString("ControlMode","Neigung"))
         {
             case "Neigung":
