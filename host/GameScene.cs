@@ -202,7 +202,7 @@ public static partial class Scenes
 			RoadBuilder.RoadType type = RoadTypes[t];
 			RoadBuilder.RouteInfo info = new RoadBuilder.RouteInfo() { Type = type };
 			info.Infos = new RoadBuilder.RoadInfo[] {
-				new RoadBuilder.RoadInfo() { Controller = Segment(type + " Straight", type, velocity[t], 0, decors, obstruction, oncoming, true), Frequency = 3 },
+				new RoadBuilder.RoadInfo() { Controller = Segment(type + " Straight", type, velocity[t], 0, decors, obstruction, oncoming, type == RoadBuilder.RoadType.Country), Frequency = 3 },
 				new RoadBuilder.RoadInfo() { Controller = Segment(type + " Left", type, velocity[t], -bend[t], decors, obstruction, oncoming, false), Frequency = 1 },
 				new RoadBuilder.RoadInfo() { Controller = Segment(type + " Right", type, velocity[t], bend[t], decors, obstruction, oncoming, false), Frequency = 1 }
 			};

@@ -24,6 +24,7 @@ public static class World
 		System.Environment.SetEnvironmentVariable("LANG", lang);
 		PlayerPrefs.FilePath = PlayerPrefs.FilePath;
 		Engine.Reset();
+		Random.InitState(1);
 		typeof(GameObjectPool).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Debug.output = null;
 		Scenes.Register();
@@ -45,6 +46,17 @@ public static class World
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// Runs until the condition holds, at most the given seconds.
+	public static bool RunUntil(System.Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds; t += Frame)
+		{
+			if (condition()) return true;
+			Engine.Step(Frame);
+		}
+		return condition();
 	}
 
 	public static string Text(string label)

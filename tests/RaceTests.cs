@@ -1,0 +1,159 @@
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+	static GameManager Race(params LightManager.LightSystem[] lights)
+	{
+		World.Start();
+		for (int i = 0; i < lights.Length; i++) GameState.instance.route[i].lightMode = lights[i];
+		World.Do("scene Game");
+		return Object.FindObjectOfType(typeof(GameManager)) as GameManager;
+	}
+
+	// A driver who keeps the lane: the autopilot steers.
+	static void DriveWell()
+	{
+		GameObject.Find("MainCar").GetComponent<Autopilot>().activated = true;
+	}
+
+	[Fact]
+	public void ALevelIsRacedFromTheCountdownToTheSavedResult()
+	{
+		GameManager manager = Race(LightManager.LightSystem.AFS, LightManager.LightSystem.CurveLight);
+		DriveWell();
+		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Achtung...", 2));
+		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Fertig...", 2));
+		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Los!!!", 2));
+		World.Run(5);
+		Assert.Equal("Adaptives Frontlichtsystem", World.Text("Label Light System"));
+		Assert.Equal("Stadt", World.Text("Label Road Type"));
+		Assert.True(manager.GetElapsedTimeInMilliseconds() > 0);
+
+		Assert.True(World.RunUntil(() => GameObject.Find("Stats Panel") != null, 120));
+		Assert.Equal("Ziel!!!", World.Text("Label Message"));
+		Assert.Equal("Kurvenlicht", World.Text("Label Light System"));
+		Assert.Equal("Landstraße", World.Text("Label Road Type"));
+		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevel"));
+		Assert.InRange(PlayerPrefs.GetInt("trophies"), 1, 3);
+		int total = int.Parse(World.Text("Stats Total Points"));
+		Assert.True(total > 0);
+		Assert.Equal(total, PlayerPrefs.GetInt("points"));
+		Assert.Equal(total, GameCenter.GetInstance().reportedScores[GameCenter.GetInstance().reportedScores.Count - 1]);
+	}
+
+	[Fact]
+	public void LeavingTheRoadCostsSecondsAndCallsTheRescue()
+	{
+		Race();
+		World.Run(4);
+		World.Do("key LeftArrow 1");
+		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Fahrbahn verlassen!", 3));
+		Assert.StartsWith("+", World.Text("Label Penalty"));
+		Assert.True(GameObject.Find("MainCar").GetComponent<Autopilot>().activated);
+		Assert.True(World.Find<UITexture>("Autopilot Sign").enabled);
+	}
+
+	[Fact]
+	public void HighBeamInTownIsPunishedAndTheButtonSwitchesBack()
+	{
+		Race(LightManager.LightSystem.Halogen);
+		World.Run(5);
+		LightManager lights = World.Find<LightManager>("MainCar");
+		World.Do("press Button Light");
+		Assert.Equal("Fernlicht ist nicht in der Stadt erlaub.", World.Text("Label Message"));
+		Assert.True(lights.IsManualHighBeamActivated);
+		Assert.NotNull(GameObject.Find("Icon Fernlicht"));
+		World.Do("press Button Light");
+		Assert.False(lights.IsManualHighBeamActivated);
+		Assert.NotNull(GameObject.Find("Icon Abblendlicht"));
+		Assert.Null(GameObject.Find("Icon Fernlicht"));
+	}
+
+	[Fact]
+	public void AutomaticLightsShowTheirIconAndIgnoreTheButton()
+	{
+		Race(LightManager.LightSystem.AFS);
+		World.Run(5);
+		Assert.NotNull(GameObject.Find("Icon Automatic"));
+		World.Do("press Button Light");
+		Assert.NotNull(GameObject.Find("Icon Automatic"));
+		Assert.NotEqual("Fernlicht ist nicht in der Stadt erlaub.", World.Text("Label Message"));
+	}
+
+	[Fact]
+	public void PauseStopsClockAndCarUntilResumed()
+	{
+		Race();
+		World.Run(6);
+		Transform car = GameObject.Find("MainCar").transform;
+		World.Do("press Button Pause");
+		string clock = World.Text("Label Milliseconds");
+		Vector3 position = car.position;
+		World.Run(2);
+		Assert.Equal(clock, World.Text("Label Milliseconds"));
+		Assert.Equal(position, car.position);
+		World.Do("press Button Resume");
+		World.Run(1);
+		Assert.NotEqual(clock, World.Text("Label Milliseconds"));
+		Assert.NotEqual(position, car.position);
+	}
+
+	[Fact]
+	public void StageAwardsFollowTheLaneAndFlawlessBonus()
+	{
+		GameManager manager = Race();
+		manager.PlayerProgress(5, 1);
+		Assert.Contains("+500 Punkte", World.Text("Label Message"));
+		Assert.Contains("+3 Sterne", World.Text("Label Message"));
+		manager.AddPlayerPenalty(1);
+		manager.PlayerProgress(6, 2);
+		Assert.StartsWith("Strecke gut gefahren", World.Text("Label Message"));
+		Assert.Contains("+250 Punkte", World.Text("Label Message"));
+		World.Run(3.5f);
+		GameObject.Find("MainCar").GetComponent<Player>().StopCar();
+		World.Run(13);
+		manager.PlayerProgress(7, 3);
+		Assert.StartsWith("Strecke fehlerfrei gefahren", World.Text("Label Message"));
+		Assert.Contains("+1 Stern ", World.Text("Label Message"));
+	}
+
+	[Fact]
+	public void TimeScoresAndTrophyAtTheFinish()
+	{
+		GameManager manager = Race();
+		manager.AddPlayerPenalty(45);
+		manager.ShowStatsPanel();
+		Assert.Equal("150", World.Text("Stats Time Points"));
+		Assert.Equal("6", World.Text("Stats Time Stars"));
+		Assert.Equal(2, PlayerPrefs.GetInt("trophies"));
+		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevel"));
+
+		Time.timeScale = 1;
+		World.Do("scene Game");
+		manager = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
+		manager.AddPlayerPenalty(90);
+		manager.ShowStatsPanel();
+		Assert.Equal("0", World.Text("Stats Time Points"));
+		Assert.Equal("4", World.Text("Stats Time Stars"));
+		Assert.Equal(2, PlayerPrefs.GetInt("trophies"));
+	}
+
+	[Theory]
+	[InlineData(1, LightManager.LightSystem.Halogen, 2)]
+	[InlineData(1, LightManager.LightSystem.AFS, 3)]
+	[InlineData(2, LightManager.LightSystem.AFS, 2)]
+	[InlineData(2, LightManager.LightSystem.aHDG, 3)]
+	public void TheSystemTrophyNeedsTheRightSystemForTheRoad(int level, LightManager.LightSystem light, int trophy)
+	{
+		World.Start();
+		GameState.instance.LoadLevel(level);
+		GameState.instance.route[0].lightMode = light;
+		World.Do("scene Game");
+		DriveWell();
+		World.Run(9);
+		GameManager manager = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
+		manager.ShowStatsPanel();
+		Assert.Equal(trophy, GameState.instance.GetTrophy(1));
+	}
+}
