@@ -98,13 +98,7 @@ public static partial class Scenes
 		GameObject core = Box("Core", car, Vector3.zero, new Vector3(2, 1.5f, 4));
 		core.layer = 0;
 		core.tag = "PlayerCore";
-		GameObject beam = Obj("Lightbeam", car, new Vector3(0, 0, 40));
-		beam.layer = 0;
-		beam.tag = "Lightbeam";
-		BoxCollider beamCollider = beam.AddComponent<BoxCollider>();
-		beamCollider.isTrigger = true;
-		beamCollider.size = new Vector3(30, 6, 80);
-		LightColliderDetector detector = beam.AddComponent<LightColliderDetector>();
+		LightColliderDetector detector = Beam(car);
 
 		Vehicle vehicle = car.AddComponent<Vehicle>();
 		Autopilot autopilot = car.AddComponent<Autopilot>();
@@ -131,6 +125,18 @@ public static partial class Scenes
 		signals.inactiveColor = Color.gray;
 		car.AddComponent<DebugPerformance>().objects = new GameObject[0];
 		return car;
+	}
+
+	// The trigger in front of a car that its light reaches.
+	static LightColliderDetector Beam(GameObject car)
+	{
+		GameObject beam = Obj("Lightbeam", car, new Vector3(0, 0, 150));
+		beam.layer = 0;
+		beam.tag = "Lightbeam";
+		BoxCollider beamCollider = beam.AddComponent<BoxCollider>();
+		beamCollider.isTrigger = true;
+		beamCollider.size = new Vector3(30, 6, 300);
+		return beam.AddComponent<LightColliderDetector>();
 	}
 
 	// The light rig and every light system of a car; the LightManager switches them.

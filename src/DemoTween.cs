@@ -169,6 +169,10 @@ public class DemoTween : MonoBehaviour, ISliderChange, ICarMovementInfo, ICarSig
         targetValue = Mathf.Clamp(f, 0, 1) * .8f;
     }
 
+    private void OnDemoTweenUpdateValue(float f) {
+        OnSliderChanged(f);
+    }
+
     public float GetVelocityMagnitude() {
         return Vector3.Magnitude(GetVelocity());
     }

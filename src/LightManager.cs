@@ -8,8 +8,7 @@ public class LightManager : MonoBehaviour
 {
 	public enum LightSystem { None, Halogen, TurnLight, CurveLight, AFS, aHDG, vHDG }
 
-	[SerializeField]
-	private LightSystem startMode = LightSystem.Halogen;
+	public LightSystem startMode = LightSystem.Halogen;
 	private LightSystem mode = LightSystem.None;
 	private List<BaseLight> activeLights = new List<BaseLight>();
 

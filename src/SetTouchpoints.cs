@@ -26,4 +26,13 @@ public class SetTouchpoints : MonoBehaviour {
 		// the chosen name so each touch point can tell whether it is the one to keep.
 		TouchpointParent.BroadcastMessage("TurnButtonOff",SetActiveTargetName);
 	}
+
+	/// <summary>
+	/// Keeps this touch point's target on only when it is the one named.
+	/// </summary>
+	private void TurnButtonOff(string targetName) {
+		if(SetactiveSetActiveTarget != null) {
+			NGUITools.SetActive(SetactiveSetActiveTarget.gameObject, SetactiveSetActiveTarget.name == targetName);
+		}
+	}
 }

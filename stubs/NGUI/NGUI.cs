@@ -35,11 +35,14 @@ public class UIPanel : MonoBehaviour
 	public Vector4 clipRange;
 }
 
-// Setting the value sends functionName with it to eventReceiver.
+// Setting the value moves the thumb along the slider's length and sends functionName with the
+// value to eventReceiver.
 public class UISlider : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
+	public Transform thumb;
+	public float length = 200f;
 	float value;
 
 	public float sliderValue
@@ -48,6 +51,7 @@ public class UISlider : MonoBehaviour
 		set
 		{
 			this.value = Mathf.Clamp01(value);
+			if (thumb != null) thumb.localPosition = new Vector3((this.value - 0.5f) * length, thumb.localPosition.y, thumb.localPosition.z);
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, this.value, SendMessageOptions.DontRequireReceiver);
 		}

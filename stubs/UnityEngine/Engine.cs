@@ -156,19 +156,14 @@ namespace UnityEngine
 			return list;
 		}
 
+		// Scripts made during this pass start in the next frame, and none marked for destruction does.
 		static void RunStarts()
 		{
-			bool any = true;
-			while (any)
+			foreach (Behaviour b in LiveBehaviours())
 			{
-				any = false;
-				foreach (Behaviour b in LiveBehaviours())
-				{
-					if (b.started || !Live(b)) continue;
-					b.started = true;
-					any = true;
-					Send(b, "Start");
-				}
+				if (b.started || !Live(b) || pendingDestroy.Contains(b) || pendingDestroy.Contains(b.go)) continue;
+				b.started = true;
+				Send(b, "Start");
 			}
 		}
 
