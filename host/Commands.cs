@@ -112,7 +112,7 @@ public static class Commands
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(MonoBehaviour)))
 		{
 			MonoBehaviour b = (MonoBehaviour)o;
-			if (b is UILabel && b.enabled && Shown(b.transform)) s.AppendLine("label " + b.name + ": " + ((UILabel)b).text);
+			if (b is UILabel && b.enabled && Shown(b.transform)) s.AppendLine("label " + (b.transform.parent != null ? b.transform.parent.name + "/" : "") + b.name + ": " + ((UILabel)b).text);
 			string n = b.name;
 			if (!pressable.Contains(n) && Shown(b.transform) && TakesPresses(b)) pressable.Add(n);
 		}

@@ -13,6 +13,7 @@ public static partial class Scenes
 		Engine.RegisterScene("Main", MainScene);
 		Engine.RegisterScene("StartScreen", StartScreen);
 		Engine.RegisterScene("Game", GameScene);
+		Engine.RegisterScene("MapBuilder", MapBuilderScene);
 		RegisterDemos();
 	}
 

@@ -28,6 +28,14 @@ public class DemoSceneLoader : SceneLoader, IDemo {
     public override void LoadScene(string name) {
         bool isloaded = true;
 
+        // A light system asked for from the race or the light choice opens its demo instead.
+        foreach (SceneLoader loader in FindSceneObjectsOfType(typeof(SceneLoader))) {
+            if (loader.targetView != LightManager.LightSystem.None) {
+                name = DemoName(loader.targetView);
+                loader.targetView = LightManager.LightSystem.None;
+            }
+        }
+
         // Removes "Demo GUI start" objects before loading; leaves as soon as none is found.
         while (isloaded) {
 
@@ -54,6 +62,17 @@ public class DemoSceneLoader : SceneLoader, IDemo {
     }
 
 
+
+    private static string DemoName(LightManager.LightSystem system) {
+        switch (system) {
+            case LightManager.LightSystem.TurnLight: return "Demo - turn light";
+            case LightManager.LightSystem.CurveLight: return "Demo - curve light";
+            case LightManager.LightSystem.AFS: return "Demo - AFS";
+            case LightManager.LightSystem.aHDG: return "Demo - aHDG";
+            case LightManager.LightSystem.vHDG: return "Demo - vHDG";
+            default: return "Demo GUI Lichtquellen";
+        }
+    }
 
     public void OnCam0ButtonClick() {
         if (currentDemo != null) {
