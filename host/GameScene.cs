@@ -70,7 +70,6 @@ public static partial class Scenes
 		manager.goSound = Clip("Go");
 		manager.finishSound = Clip("Finish");
 		manager.crashSound = Clip("Crash");
-		Obj("Sprite (Loading)", gui).AddComponent<UISprite>().enabled = false;
 
 		GameObject car = MainCar(root, manager);
 		manager.MainCar = car;

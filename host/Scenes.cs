@@ -67,11 +67,21 @@ public static partial class Scenes
 		return go;
 	}
 
+	// A scene's root; a scene loaded alone, without "Main", brings its own texts.
 	public static GameObject SceneRoot(string name)
 	{
 		GameObject root = new GameObject(name);
 		root.AddComponent<SceneRoot>();
+		if (Object.FindObjectOfType(typeof(LanguageManager)) == null) Language(root);
 		return root;
+	}
+
+	static void Language(GameObject parent)
+	{
+		GameObject language = Obj("LanguageManager", parent);
+		LanguageContainer container = language.AddComponent<LanguageContainer>();
+		container.Textdata = Texts();
+		language.AddComponent<LanguageManager>().myLanguageContainer = container;
 	}
 
 	// The text table of src/Resources, which the scene held.
@@ -91,10 +101,7 @@ public static partial class Scenes
 	{
 		new GameObject("GameState").AddComponent<GameState>();
 
-		GameObject language = new GameObject("LanguageManager");
-		LanguageContainer container = language.AddComponent<LanguageContainer>();
-		container.Textdata = Texts();
-		language.AddComponent<LanguageManager>().myLanguageContainer = container;
+		Language(null);
 
 		GameObject gui = new GameObject("GUI Camera");
 		gui.layer = GuiLayer;
@@ -105,6 +112,7 @@ public static partial class Scenes
 		GameObject indicator = Obj("Loading Indicator", gui);
 		indicator.AddComponent<LoadingRotator>();
 		Obj("Loading Sprite", indicator).AddComponent<UISprite>().spriteName = "Loading";
+		Obj("Sprite (Loading)", gui).AddComponent<UISprite>().enabled = false;
 
 		GameObject loader = new GameObject("SceneLoader");
 		SceneLoader sceneLoader = loader.AddComponent<SceneLoader>();
@@ -113,10 +121,5 @@ public static partial class Scenes
 		signalizer.mySceneLoader = sceneLoader;
 
 		new GameObject("CapFPS").AddComponent<CapFPS>();
-	}
-
-	static void StartScreen()
-	{
-		SceneRoot("StartScreen");
 	}
 }

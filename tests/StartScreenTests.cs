@@ -1,0 +1,127 @@
+using UnityEngine;
+using Xunit;
+
+public class StartScreenTests
+{
+	[Fact]
+	public void TheControlModeChosenDecidesButtonsOrTilt()
+	{
+		World.Start();
+		World.Do("press Panel Touch");
+		Assert.Equal("Button_hilight", World.Find<UISlicedSprite>("Panel Touch").spriteName);
+		Assert.Equal("Button Schwarz", World.Find<UISlicedSprite>("Panel Neigung").spriteName);
+		Assert.Equal("Touch", PlayerPrefs.GetString("ControlMode"));
+		World.Do("scene Game");
+		Assert.NotNull(GameObject.Find("Button Left"));
+
+		World.Do("scene StartScreen");
+		World.Do("press Panel Neigung");
+		Assert.Equal("Button_hilight", World.Find<UISlicedSprite>("Panel Neigung").spriteName);
+		Assert.Equal("Button Schwarz", World.Find<UISlicedSprite>("Panel Touch").spriteName);
+		World.Do("scene Game");
+		Assert.Null(GameObject.Find("Button Left"));
+		World.Run(4);
+		Transform car = GameObject.Find("MainCar").transform;
+		Input.acceleration = new Vector3(-0.5f, 0, 0);
+		World.Run(0.5f);
+		Input.acceleration = Vector3.zero;
+		Assert.True(car.eulerAngles.y > 270 && car.eulerAngles.y < 359);
+	}
+
+	[Fact]
+	public void TheSoundChoiceFlipsAndSurvivesARestart()
+	{
+		World.Start();
+		World.Do("press Button Sound");
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Equal("Sound aus", World.Find<UISlicedSprite>("Button Sound").spriteName);
+		World.Restart();
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Equal("Sound aus", World.Find<UISlicedSprite>("Button Sound").spriteName);
+		World.Do("press Button Sound");
+		Assert.Equal(1f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void TheSavedProgressIsShownAndCanBeReset()
+	{
+		World.Start();
+		PlayerPrefs.SetInt("level", 3);
+		PlayerPrefs.SetInt("points", 1200);
+		PlayerPrefs.SetInt("stars", 9);
+		PlayerPrefs.SetInt("unlockedLevel", 3);
+		PlayerPrefs.Save();
+		World.Restart();
+		Assert.Equal("3", World.Text("Label Level"));
+		Assert.Equal("1200", World.Text("Label Points"));
+		Assert.Equal("9", World.Text("Label Stars"));
+
+		Assert.Null(GameObject.Find("Reset Overlay"));
+		World.Do("press Button Reset");
+		Assert.NotNull(GameObject.Find("Reset Overlay"));
+		World.Do("call Button Reset Reject");
+		Assert.Null(GameObject.Find("Reset Overlay"));
+		World.Do("press Button Reset");
+		World.Do("call Button Reset Confirm");
+		Assert.Null(GameObject.Find("Reset Overlay"));
+		Assert.Equal(0, PlayerPrefs.GetInt("points"));
+		Assert.Equal(1, GameState.instance.unlockedLevel);
+		Assert.Equal("1", World.Text("Label Level"));
+		Assert.Equal("0", World.Text("Label Points"));
+		Assert.Equal("5", World.Text("Label Stars"));
+	}
+
+	[Fact]
+	public void SubScenesAreLoadedBehindTheBlankerAndScenesAloneRun()
+	{
+		World.Start();
+		SceneLoader loader = Commands.RootLoader();
+		loader.LoadScene("MapBuilder");
+		Assert.NotNull(GameObject.Find("Loading Sprite"));
+		World.Run(0.5f);
+		Assert.Equal("MapBuilder", loader.CurrentSceneName);
+		Assert.Null(GameObject.Find("StartScreen"));
+		Assert.Null(GameObject.Find("Loading Sprite"));
+		Assert.NotNull(GameObject.Find("Loading Indicator"));
+		Assert.Equal(0f, World.Find<UITexture>("Screenblanker").alpha);
+
+		loader.LoadScene("Game");
+		loader.LoadScene("Demo GUI");
+		World.Run(1);
+		Assert.Equal("Demo GUI", loader.CurrentSceneName);
+		Assert.Null(GameObject.Find("Game"));
+
+		SceneManager.instance.ChangeScene(SceneManager.Scenes.Game);
+		Assert.True(World.Find<UISprite>("Sprite (Loading)").enabled);
+		World.Run(1.5f);
+		Assert.Equal("Game", Application.loadedLevelName);
+		Assert.Equal("Achtung...", World.Text("Label Message"));
+
+		SceneManager.instance.ChangeScene(SceneManager.Scenes.AFS);
+		World.Run(0.5f);
+		Assert.Null(GameObject.Find("Game"));
+		Assert.Equal("Demo - AFS", World.Text("Label TempGUI"));
+	}
+
+	[Fact]
+	public void TheTestScriptsDrawOnACopyAndMoveTheLight()
+	{
+		World.Start();
+		TextureTest test = World.Find<TextureTest>("Texture Test");
+		Texture2D drawn = (Texture2D)test.r1.material.mainTexture;
+		Assert.NotSame(test.TTexture, drawn);
+		Assert.Equal(Color.red, drawn.GetPixel(3, 8));
+		Assert.Equal(Color.red, drawn.GetPixel(11, 0));
+		Assert.Equal(Color.red, drawn.GetPixel(8, 3));
+		Assert.Equal(Color.red, drawn.GetPixel(15, 11));
+		Assert.Equal(Color.clear, drawn.GetPixel(8, 8));
+		Assert.Equal(Color.clear, test.TTexture.GetPixel(3, 8));
+
+		World.Do("slider Slider Light Height 1");
+		World.Do("slider Slider Light Tilt 1");
+		Transform light = GameObject.Find("Test TopLight").transform;
+		Assert.Equal(60, light.position.y, 3);
+		Assert.Equal(90, Vector3.Angle(light.forward, Vector3.forward), 1);
+		Assert.Equal(LayerMask.NameToLayer("TopLightLit"), GameObject.Find("Lit Object").layer);
+	}
+}
