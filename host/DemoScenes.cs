@@ -49,7 +49,7 @@ public static partial class Scenes
 		GameObject gui = Obj("Demo GUI Panel", root);
 		gui.layer = GuiLayer;
 		loader.DemoGUI = gui;
-		Obj("Demo GUI Camera", gui).AddComponent<Camera>().orthographic = true;
+		Obj("Demo GUI Camera", gui, new Vector3(0, 0, -10)).AddComponent<Camera>().orthographic = true;
 		Label("Label Licht", gui);
 		Label("Label Speed", gui);
 		ShowScore levelName = Label("Label Level Name", gui).gameObject.AddComponent<ShowScore>();
