@@ -179,20 +179,9 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine co = new Coroutine { owner = owner, routine = routine };
-			co.methodName = routine.GetType().Name;
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == owner && (name == null || co.methodName.Contains("<" + name + ">")))
-				{
-					co.done = true;
-					coroutines.Remove(co);
-				}
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float delay)

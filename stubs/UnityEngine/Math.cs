@@ -72,7 +72,6 @@ namespace UnityEngine
 		public static void InitState(int seed) { rnd = new System.Random(seed); }
 		public static float value { get { return (float)rnd.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : rnd.Next(min, max); }
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
 	[Serializable]
@@ -80,11 +79,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.x * f, a.y * f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -322,30 +316,11 @@ namespace UnityEngine
 			return w != 0 && w != 1 ? v / w : v;
 		}
 
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			Vector3 v = new Vector3();
-			for (int i = 0; i < 3; i++) v[i] = this[i, 0] * p.x + this[i, 1] * p.y + this[i, 2] * p.z + this[i, 3];
-			return v;
-		}
-
 		public Vector3 MultiplyVector(Vector3 p)
 		{
 			Vector3 v = new Vector3();
 			for (int i = 0; i < 3; i++) v[i] = this[i, 0] * p.x + this[i, 1] * p.y + this[i, 2] * p.z;
 			return v;
-		}
-
-		internal static Matrix4x4 Perspective(float fov, float aspect, float near, float far)
-		{
-			Matrix4x4 x = new Matrix4x4();
-			float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad / 2f);
-			x[0, 0] = f / aspect;
-			x[1, 1] = f;
-			x[2, 2] = (far + near) / (near - far);
-			x[2, 3] = 2f * far * near / (near - far);
-			x[3, 2] = -1f;
-			return x;
 		}
 	}
 

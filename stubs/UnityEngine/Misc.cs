@@ -14,8 +14,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 1f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		public static Camera main
 		{
@@ -102,7 +100,6 @@ namespace UnityEngine
 
 		public Color GetPixel(int x, int y) { return pixels[x + y * width]; }
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-		public void SetPixel(int x, int y, Color c) { pixels[x + y * width] = c; }
 		public void Apply() { }
 
 		internal override Object CloneAsset()
@@ -119,8 +116,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		public Vector2 mainTextureScale = new Vector2(1, 1);
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; }
 	}
 
 	public class Mesh : Object
@@ -155,7 +150,6 @@ namespace UnityEngine
 		Material[] mats = { new Material() };
 
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 		public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
 
 		// World bounds of the mesh (a unit box where the object has no mesh filter).
@@ -178,22 +172,15 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public enum LightType { Spot, Directional, Point }
-
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Spot;
 		public float intensity = 1f;
-		public float range = 10f;
-		public float spotAngle = 30f;
-		public Color color = Color.white;
 		public Texture cookie;
 	}
 
 	public class LensFlare : Behaviour
 	{
 		public float brightness = 1f;
-		public Color color = Color.white;
 	}
 
 	public class AudioClip : Object { }

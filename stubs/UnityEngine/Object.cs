@@ -79,8 +79,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		public static Object[] FindObjectsOfType(Type type) { return FindSceneObjectsOfType(type); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -270,10 +268,7 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName, 0).Invoke(this, null));
 		}
 
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// Finds and calls message methods by name on a class and its base classes, public or not.
@@ -345,7 +340,6 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal bool done;
 		internal int frame;
-		internal string methodName;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction

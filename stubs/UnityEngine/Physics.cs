@@ -155,13 +155,9 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : BoxCollider { }
-
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
 	public struct RaycastHit
@@ -171,7 +167,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class LayerMask
@@ -187,8 +182,6 @@ namespace UnityEngine
 				if (layers[i] == name && name != string.Empty) return i;
 			return -1;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < layers.Length ? layers[layer] : string.Empty; }
 	}
 
 	public static class Physics

@@ -50,8 +50,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Transform Find(string name) { return FindChild(name); }
-
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t.parentTransform)
@@ -127,7 +125,5 @@ namespace UnityEngine
 
 		// The old form: the angle in radians about an axis through this transform's position.
 		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
-
-		public void Translate(Vector3 v) { position += rotation * v; }
 	}
 }
