@@ -851,7 +851,7 @@ public class GameManager : MonoBehaviour
 		bool allBronze = true;
 		bool allSilver = true;
 		bool allGold = true;
-		for(int i = 0; i < 13; i++ )
+		for(int i = 1; i < 13; i++ )
 		{
 			// A trophy of 3 continues the loop; a lower one stops the scan.
 			int trophy = GameState.instance.GetTrophy(i);

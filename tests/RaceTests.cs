@@ -100,6 +100,20 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TheFinishReportsTheAchievementsDue()
+	{
+		GameManager manager = Race();
+		GameState.instance.level = 6;
+		for (int level = 1; level <= 12; level++) GameState.instance.SetTrophy(level, 3);
+		GameCenter.GetInstance().achievements.Clear();
+		World.Run(3.5f);
+		manager.SetFinish();
+		World.Run(1.5f);
+		Assert.Equal("Ziel!!!", World.Text("Label Message"));
+		Assert.Equal(new[] { "AllesBronze", "AllesGold", "AllesSilber", "HalfDone" }, new System.Collections.Generic.SortedSet<string>(GameCenter.GetInstance().achievements.Keys));
+	}
+
+	[Fact]
 	public void StageAwardsFollowTheLaneAndFlawlessBonus()
 	{
 		GameManager manager = Race();
