@@ -110,12 +110,12 @@ public class StartScreenTests
 		TextureTest test = World.Find<TextureTest>("Texture Test");
 		Texture2D drawn = (Texture2D)test.r1.material.mainTexture;
 		Assert.NotSame(test.TTexture, drawn);
-		Assert.Equal(Color.red, drawn.GetPixel(3, 8));
-		Assert.Equal(Color.red, drawn.GetPixel(11, 0));
-		Assert.Equal(Color.red, drawn.GetPixel(8, 3));
-		Assert.Equal(Color.red, drawn.GetPixel(15, 11));
-		Assert.Equal(Color.clear, drawn.GetPixel(8, 8));
-		Assert.Equal(Color.clear, test.TTexture.GetPixel(3, 8));
+		Assert.Equal(Color.red, drawn.GetPixels()[3 + 8 * 16]);
+		Assert.Equal(Color.red, drawn.GetPixels()[11 + 0 * 16]);
+		Assert.Equal(Color.red, drawn.GetPixels()[8 + 3 * 16]);
+		Assert.Equal(Color.red, drawn.GetPixels()[15 + 11 * 16]);
+		Assert.Equal(Color.clear, drawn.GetPixels()[8 + 8 * 16]);
+		Assert.Equal(Color.clear, test.TTexture.GetPixels()[3 + 8 * 16]);
 
 		World.Do("slider Slider Light Height 1");
 		World.Do("slider Slider Light Tilt 1");

@@ -7,7 +7,6 @@ public class GameCenter
 {
 	static GameCenter instance;
 
-	public bool authenticated;
 	public readonly List<int> reportedScores = new List<int>();
 	public readonly Dictionary<string, int> achievements = new Dictionary<string, int>();
 
@@ -19,7 +18,6 @@ public class GameCenter
 
 	public void Auth()
 	{
-		authenticated = true;
 		Debug.Log("GameCenter: sign-in requested");
 	}
 

@@ -98,7 +98,6 @@ namespace UnityEngine
 			return block;
 		}
 
-		public Color GetPixel(int x, int y) { return pixels[x + y * width]; }
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 		public void Apply() { }
 
@@ -192,12 +191,11 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot;
 
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
 	public class AudioListener : Behaviour
