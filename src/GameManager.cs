@@ -349,7 +349,11 @@ public class GameManager : MonoBehaviour
 	{
 		if(playerSegment != segment && playerStage != stage)
 		{
-			SetLightMode( GameState.instance.route[this.roadSectionIndex].lightMode );
+			// Past the route's end (the finish stage after the last section's exit) no mode is set.
+			if(this.roadSectionIndex < GameState.instance.route.Length)
+			{
+				SetLightMode( GameState.instance.route[this.roadSectionIndex].lightMode );
+			}
 			float delay = 1;
 			if(stage == 0)
 			{

@@ -20,22 +20,37 @@ public class RaceTests
 	[Fact]
 	public void ALevelIsRacedFromTheCountdownToTheSavedResult()
 	{
-		GameManager manager = Race(LightManager.LightSystem.AFS, LightManager.LightSystem.CurveLight);
+		World.Start();
+		GameState.instance.level = GameState.instance.unlockedLevel = 6;
+		GameState.instance.LoadLevel();
+		GameState.instance.route[0].lightMode = LightManager.LightSystem.AFS;
+		GameState.instance.route[2].lightMode = LightManager.LightSystem.CurveLight;
+		World.Do("scene Game");
+		GameManager manager = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
 		DriveWell();
 		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Achtung...", 2));
 		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Fertig...", 2));
 		Assert.True(World.RunUntil(() => World.Text("Label Message") == "Los!!!", 2));
 		World.Run(5);
 		Assert.Equal("Adaptives Frontlichtsystem", World.Text("Label Light System"));
-		Assert.Equal("Stadt", World.Text("Label Road Type"));
+		Assert.Equal("Autobahn", World.Text("Label Road Type"));
 		Assert.True(manager.GetElapsedTimeInMilliseconds() > 0);
 
-		Assert.True(World.RunUntil(() => GameObject.Find("Stats Panel") != null, 120));
-		Assert.Equal("Ziel!!!", World.Text("Label Message"));
+		// Each stage's award, the last one's when the car comes to the finish included.
+		Autopilot pilot = GameObject.Find("MainCar").GetComponent<Autopilot>();
+		UILabel message = World.Find<UILabel>("Label Message");
+		System.Collections.Generic.List<int> awarded = new System.Collections.Generic.List<int>();
+		Assert.True(World.RunUntil(() =>
+		{
+			if (message.text.StartsWith("Strecke ")) { awarded.Add(pilot.currentStage); message.text = string.Empty; }
+			return GameObject.Find("Stats Panel") != null;
+		}, 180));
+		Assert.Equal(new[] { 1, 2, 3 }, awarded.GetRange(0, 3));
+		Assert.Equal(3, awarded[awarded.Count - 1]);
 		Assert.Equal("Kurvenlicht", World.Text("Label Light System"));
-		Assert.Equal("Landstraße", World.Text("Label Road Type"));
-		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevel"));
-		Assert.InRange(PlayerPrefs.GetInt("trophies"), 1, 3);
+		Assert.Equal("Stadt", World.Text("Label Road Type"));
+		Assert.Equal(7, PlayerPrefs.GetInt("unlockedLevel"));
+		Assert.InRange(GameState.instance.GetTrophy(6), 1, 3);
 		int total = int.Parse(World.Text("Stats Total Points"));
 		Assert.True(total > 0);
 		Assert.Equal(total, PlayerPrefs.GetInt("points"));
