@@ -69,6 +69,30 @@ public static class Commands
 			Wait(number);
 			Input.keysHeld.Remove(key);
 			break;
+		case "drag":
+			string[] at = rest.Split(' ');
+			Vector3 from = new Vector3(Number(at[0]), Number(at[1]), 0), to = new Vector3(Number(at[2]), Number(at[3]), 0);
+			Input.mousePosition = from;
+			Input.mouseHeld[0] = true;
+			Wait(0.1f);
+			for (int i = 1; i <= 5; i++)
+			{
+				Input.mousePosition = Vector3.Lerp(from, to, i / 5f);
+				Wait(0.05f);
+			}
+			Input.mouseHeld[0] = false;
+			Wait(0.1f);
+			break;
+		case "scroll":
+			Input.axes["Mouse ScrollWheel"] = Number(rest);
+			Wait(0.1f);
+			break;
+		case "tilt":
+			Split(rest, out name, out number);
+			Input.acceleration = new Vector3(Number(name), 0, 0);
+			Wait(number);
+			Input.acceleration = Vector3.zero;
+			break;
 		case "call":
 			int cut = rest.LastIndexOf(' ');
 			Find(rest.Substring(0, cut)).SendMessage(rest.Substring(cut + 1), null, SendMessageOptions.DontRequireReceiver);
@@ -117,6 +141,8 @@ public static class Commands
 			if (!pressable.Contains(n) && Shown(b.transform) && TakesPresses(b)) pressable.Add(n);
 		}
 		s.AppendLine("pressable: " + string.Join(" | ", pressable));
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(Camera)))
+			if (((Camera)o).enabled && Shown(((Camera)o).transform)) s.AppendLine("camera " + o.name + ": " + ((Camera)o).transform.position);
 		return s.ToString();
 	}
 

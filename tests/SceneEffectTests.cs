@@ -3,17 +3,6 @@ using Xunit;
 
 public class SceneEffectTests
 {
-	static void Drag(Vector3 from, Vector3 to)
-	{
-		Input.mousePosition = from;
-		Input.mouseHeld[0] = true;
-		World.Run(0.1f);
-		Input.mousePosition = to;
-		World.Run(0.1f);
-		Input.mouseHeld[0] = false;
-		World.Run(0.1f);
-	}
-
 	[Fact]
 	public void TheCameraOrbitsByMouseExceptOverTheGui()
 	{
@@ -22,9 +11,9 @@ public class SceneEffectTests
 		World.Do("press Button AFS");
 		Camerator camerator = World.Find<Camerator>("Camerator");
 		float azimuth = camerator.AzimuthAngle;
-		Drag(new Vector3(512, 384, 0), new Vector3(700, 384, 0));
+		World.Do("drag 512 384 700 384");
 		Assert.Equal(azimuth, camerator.AzimuthAngle, 3);
-		Drag(new Vector3(20, 20, 0), new Vector3(200, 20, 0));
+		World.Do("drag 20 20 200 20");
 		Assert.NotEqual(azimuth, camerator.AzimuthAngle, 3);
 	}
 

@@ -22,9 +22,7 @@ public class StartScreenTests
 		Assert.Null(GameObject.Find("Button Left"));
 		World.Run(4);
 		Transform car = GameObject.Find("MainCar").transform;
-		Input.acceleration = new Vector3(-0.5f, 0, 0);
-		World.Run(0.5f);
-		Input.acceleration = Vector3.zero;
+		World.Do("tilt -0.5 0.5");
 		Assert.True(car.eulerAngles.y > 270 && car.eulerAngles.y < 359);
 	}
 

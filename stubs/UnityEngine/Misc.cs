@@ -321,8 +321,13 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return mouseHeld[b] && !mouseWas[b]; }
 		public static bool GetMouseButtonUp(int b) { return !mouseHeld[b] && mouseWas[b]; }
 
-		// Down and up are seen for one frame: the state of the previous frame is kept.
-		internal static void EndFrame() { Array.Copy(mouseHeld, mouseWas, 3); }
+		// Down and up are seen for one frame: the state of the previous frame is kept. The scroll
+		// wheel's axis is what it turned in that frame.
+		internal static void EndFrame()
+		{
+			Array.Copy(mouseHeld, mouseWas, 3);
+			axes.Remove("Mouse ScrollWheel");
+		}
 
 		public static float GetAxis(string name)
 		{
