@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public abstract class BaseLight : MonoBehaviour
 {
-	public GameObject CarMovementInfo;
-	public GameObject CarSignalsInfo;
-
 	public bool IsActivated { get; private set; }
 	public bool HasManualHighBeam { get; protected set; }
 
@@ -18,17 +15,17 @@ public abstract class BaseLight : MonoBehaviour
 	protected SharedLightController sharedLightController;
 	protected LightSettings lightSettings;
 	protected ICarMovementInfo carMovementInfo;
-	public ICarSignalsInfo carSignalsInfo;
+	protected ICarSignalsInfo carSignalsInfo;
 
 	/// <summary>
-	/// Finds the rig on this car and the interfaces on the objects set, or on this car.
+	/// Finds the rig and the car's movement and signal sources on this car.
 	/// </summary>
 	public void Init()
 	{
 		sharedLightController = GetComponent<SharedLightController>();
 		lightSettings = GetComponent<LightSettings>();
-		carMovementInfo = (CarMovementInfo != null ? CarMovementInfo : gameObject).GetComponent(typeof(ICarMovementInfo)) as ICarMovementInfo;
-		carSignalsInfo = (CarSignalsInfo != null ? CarSignalsInfo : gameObject).GetComponent(typeof(ICarSignalsInfo)) as ICarSignalsInfo;
+		carMovementInfo = GetComponent(typeof(ICarMovementInfo)) as ICarMovementInfo;
+		carSignalsInfo = GetComponent(typeof(ICarSignalsInfo)) as ICarSignalsInfo;
 	}
 
 	public void Activate()

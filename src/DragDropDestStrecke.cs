@@ -32,7 +32,7 @@ public class DragDropDestStrecke : MonoBehaviour
 		SetLightType(LanguageManager.instance.GetText(TextKey(newLight)));
 	}
 
-	public static string TextKey(LightManager.LightSystem light)
+	private static string TextKey(LightManager.LightSystem light)
 	{
 		switch (light)
 		{

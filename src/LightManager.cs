@@ -104,8 +104,6 @@ public class LightManager : MonoBehaviour
 
 	public ICarSignalsInfo GetCarSignalsInfo()
 	{
-		BaseLight light = GetComponent<BaseLight>();
-		light.Init();
-		return light.carSignalsInfo;
+		return GetComponent(typeof(ICarSignalsInfo)) as ICarSignalsInfo;
 	}
 }

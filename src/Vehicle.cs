@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Vehicle : MonoBehaviour, ICarMovementInfo, ICarSignalsInfo
 {
-	public const float METERS_TO_UNITY = 2f;
+	private const float METERS_TO_UNITY = 2f;
 
 	public float speed;
 	public float Acceleration = 6f;
@@ -60,7 +60,7 @@ public class Vehicle : MonoBehaviour, ICarMovementInfo, ICarSignalsInfo
 
 	public void SetSteeringAbsolute(float f)
 	{
-		targetSteering = Mathf.Clamp(f, -1, 1);
+		SetSteering(f);
 	}
 
 	public void SetSteeringImmediately(float f)

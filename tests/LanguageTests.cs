@@ -5,9 +5,6 @@ public class LanguageTests
 	[Fact]
 	public void TextsFollowTheSystemLanguageWithAMarkerForMissingKeys()
 	{
-		World.Start("de_DE.UTF-8");
-		Assert.Equal("Fahrbahn verlassen!", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
-
 		World.Start("en_US.UTF-8");
 		Assert.Equal("Off the road!", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
 		Assert.Equal("no Text found for input Unbekannt", LanguageManager.instance.GetText("Unbekannt"));

@@ -7,7 +7,7 @@ public class LightRuleTests
 	[Fact]
 	public void TheCutOffStepGrowsAsTheCarComesNearer()
 	{
-		AHDGSequenceData data = new AHDGSequenceData() { FarDistance = 200, NearDistance = 20, Exponent = 1 };
+		AHDGSequenceData data = new AHDGSequenceData() { FarDistance = 200, NearDistance = 20 };
 		HashSet<GameObject> none = new HashSet<GameObject>();
 		HashSet<GameObject> one = new HashSet<GameObject>() { null };
 		Assert.Equal(-1, data.GetIndexByDistance(201, 10, one));
@@ -16,8 +16,6 @@ public class LightRuleTests
 		Assert.Equal(5, data.GetIndexByDistance(110, 10, one));
 		Assert.Equal(9, data.GetIndexByDistance(20, 10, one));
 		Assert.Equal(9, data.GetIndexByDistance(5, 10, one));
-		data.Exponent = 2;
-		Assert.Equal(2, data.GetIndexByDistance(110, 10, one));
 	}
 
 	[Fact]

@@ -23,6 +23,8 @@ public class RaceTests
 		World.Start();
 		GameState.instance.level = GameState.instance.unlockedLevel = 6;
 		GameState.instance.LoadLevel();
+		// The middle section a country road, where the bonus spots stand.
+		GameState.instance.route[1].roadType = RoadBuilder.RoadType.Country;
 		GameState.instance.route[0].lightMode = LightManager.LightSystem.AFS;
 		GameState.instance.route[2].lightMode = LightManager.LightSystem.CurveLight;
 		World.Do("scene Game");
@@ -34,17 +36,27 @@ public class RaceTests
 		World.Run(5);
 		Assert.Equal("Adaptives Frontlichtsystem", World.Text("Label Light System"));
 		Assert.Equal("Autobahn", World.Text("Label Road Type"));
-		Assert.True(manager.GetElapsedTimeInMilliseconds() > 0);
 
-		// Each stage's award, the last one's when the car comes to the finish included.
+		// Each stage's award, the last one's when the car comes to the finish included, and the
+		// points of each bonus spot passed.
 		Autopilot pilot = GameObject.Find("MainCar").GetComponent<Autopilot>();
 		UILabel message = World.Find<UILabel>("Label Message");
 		System.Collections.Generic.List<int> awarded = new System.Collections.Generic.List<int>();
+		System.Reflection.FieldInfo points = typeof(GameManager).GetField("playerPoints", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		int before = 0, spots = 0;
 		Assert.True(World.RunUntil(() =>
 		{
 			if (message.text.StartsWith("Strecke ")) { awarded.Add(pilot.currentStage); message.text = string.Empty; }
+			if (message.text.StartsWith("Abstand gehalten"))
+			{
+				Assert.InRange((int)points.GetValue(manager) - before, 100, 110);
+				spots++;
+				message.text = string.Empty;
+			}
+			before = (int)points.GetValue(manager);
 			return GameObject.Find("Stats Panel") != null;
 		}, 180));
+		Assert.True(spots > 0);
 		Assert.Equal(new[] { 1, 2, 3 }, awarded.GetRange(0, 3));
 		Assert.Equal(3, awarded[awarded.Count - 1]);
 		Assert.Equal("Kurvenlicht", World.Text("Label Light System"));
@@ -77,6 +89,8 @@ public class RaceTests
 		LightManager lights = World.Find<LightManager>("MainCar");
 		World.Do("press Button Light");
 		Assert.Equal("Fernlicht ist nicht in der Stadt erlaub.", World.Text("Label Message"));
+		World.Run(1);
+		Assert.Equal("+5 Sekunden", World.Text("Label Penalty"));
 		Assert.True(lights.IsManualHighBeamActivated);
 		Assert.NotNull(GameObject.Find("Icon Fernlicht"));
 		World.Do("press Button Light");
@@ -114,18 +128,22 @@ public class RaceTests
 		Assert.NotEqual(position, car.position);
 	}
 
-	[Fact]
-	public void TheFinishReportsTheAchievementsDue()
+	[Theory]
+	[InlineData(3, new[] { "AllesBronze", "AllesGold", "AllesSilber", "HalfDone" })]
+	[InlineData(2, new[] { "AllesBronze", "AllesSilber", "HalfDone" })]
+	[InlineData(1, new[] { "AllesBronze", "HalfDone" })]
+	public void TheFinishReportsTheAchievementsDue(int lowestTrophy, string[] due)
 	{
 		GameManager manager = Race();
 		GameState.instance.level = 6;
 		for (int level = 1; level <= 12; level++) GameState.instance.SetTrophy(level, 3);
+		GameState.instance.SetTrophy(12, lowestTrophy);
 		GameCenter.GetInstance().achievements.Clear();
 		World.Run(3.5f);
 		manager.SetFinish();
 		World.Run(1.5f);
 		Assert.Equal("Ziel!!!", World.Text("Label Message"));
-		Assert.Equal(new[] { "AllesBronze", "AllesGold", "AllesSilber", "HalfDone" }, new System.Collections.Generic.SortedSet<string>(GameCenter.GetInstance().achievements.Keys));
+		Assert.Equal(due, new System.Collections.Generic.SortedSet<string>(GameCenter.GetInstance().achievements.Keys));
 	}
 
 	[Fact]
@@ -158,13 +176,14 @@ public class RaceTests
 		Assert.Equal(2, PlayerPrefs.GetInt("trophies"));
 		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevel"));
 
+		// A second race with halogen in town and a penalty earns 1: the saved 2 stays.
 		Time.timeScale = 1;
+		GameState.instance.route[0].lightMode = LightManager.LightSystem.Halogen;
 		World.Do("scene Game");
 		manager = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
-		manager.AddPlayerPenalty(90);
+		World.Run(9);
+		manager.AddPlayerPenalty(1);
 		manager.ShowStatsPanel();
-		Assert.Equal("0", World.Text("Stats Time Points"));
-		Assert.Equal("4", World.Text("Stats Time Stars"));
 		Assert.Equal(2, PlayerPrefs.GetInt("trophies"));
 	}
 

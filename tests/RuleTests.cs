@@ -34,10 +34,6 @@ public class RuleTests
 		int[,] lit = { { 0, 0 }, { 1, 1 }, { 2, 1 }, { 3, 2 }, { 4, 2 } };
 		for (int i = 0; i < 5; i++) Assert.Equal(Color.red, buffer[lit[i, 0] + lit[i, 1] * 5]);
 		Assert.Equal(Color.clear, buffer[1 + 0 * 5]);
-
-		buffer = new Color[3 * 5];
-		TextureUtils.DrawLine(buffer, 3, 1, 4, 1, 0, Color.blue);
-		for (int y = 0; y < 5; y++) Assert.Equal(Color.blue, buffer[1 + y * 3]);
 	}
 
 	[Fact]

@@ -33,6 +33,14 @@ public class SceneEffectTests
 		Assert.NotEqual(z, tree.position.z);
 		Assert.Equal(10, System.Array.FindAll(Object.FindSceneObjectsOfType(typeof(Transform)), t => t.name == "Tree").Length);
 
+		// The fog planes stand stretched at the ground's far side and move with the camera.
+		Transform fogFront = GameObject.Find("Fog").transform.GetChild(0);
+		Vector3 fogPlaced = fogFront.position;
+		Assert.True(fogFront.gameObject.active && fogFront.localScale.z > 1 && fogPlaced.z > 100);
+		World.Do("press Button Cam 1");
+		World.Run(1.5f);
+		Assert.NotEqual(fogPlaced, fogFront.position);
+
 		World.Do("press Button turn light");
 		World.Do("slider Slider 0.5");
 		World.Run(3);
@@ -53,11 +61,5 @@ public class SceneEffectTests
 		World.Do("press Button Cam 0");
 		World.Run(1.5f);
 		Assert.False(flare.enabled);
-
-		World.Do("scene StartScreen");
-		Assert.Equal(new Vector3(200, 40, 1), World.Find<BoxCollider>("Button Sized").size);
-		Assert.Equal(new Vector3(100, 20, 0), World.Find<BoxCollider>("Button Sized").center);
-		Rect rect = World.Find<Camera>("Viewport Camera").rect;
-		Assert.True(rect.width > 0 && rect.width < 1);
 	}
 }

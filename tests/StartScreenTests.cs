@@ -121,5 +121,40 @@ public class StartScreenTests
 		Assert.Equal(60, light.position.y, 3);
 		Assert.Equal(90, Vector3.Angle(light.forward, Vector3.forward), 1);
 		Assert.Equal(LayerMask.NameToLayer("TopLightLit"), GameObject.Find("Lit Object").layer);
+
+		Assert.Equal(new Vector3(200, 40, 1), World.Find<BoxCollider>("Button Sized").size);
+		Assert.Equal(new Vector3(100, 20, 0), World.Find<BoxCollider>("Button Sized").center);
+		Rect rect = World.Find<Camera>("Viewport Camera").rect;
+		Assert.True(rect.width > 0 && rect.width < 1);
+	}
+
+	[Fact]
+	public void TheInfoPanelOpensAndClosesAndTheListOfTheScreensResolutionScrolls()
+	{
+		World.Start();
+		Assert.Null(GameObject.Find("Panel Info"));
+		World.Do("press Button Open Info");
+		Assert.NotNull(GameObject.Find("Panel Info"));
+		World.Do("press Button Close Info");
+		Assert.Null(GameObject.Find("Panel Info"));
+
+		// 768 pixels high at no known DPI: the SD list.
+		Assert.NotNull(GameObject.Find("List SD"));
+		Assert.Null(GameObject.Find("List HD"));
+		Transform list = GameObject.Find("Scroll Panel").transform;
+		World.Do("press Button Scroll Down");
+		World.Run(1);
+		float down = list.localPosition.y;
+		Assert.True(down > 0);
+		World.Do("press Button Scroll Up");
+		World.Run(1);
+		Assert.True(list.localPosition.y < down);
+
+		Screen.dpi = 160;
+		World.Do("scene MapBuilder");
+		World.Do("scene StartScreen");
+		Screen.dpi = 0;
+		Assert.NotNull(GameObject.Find("List HD"));
+		Assert.Null(GameObject.Find("List SD"));
 	}
 }
