@@ -237,7 +237,7 @@ public static partial class Scenes
 		path.pathName = "Turn";
 		path.nodes = new List<Vector3>() { new Vector3(0, 0, 0), new Vector3(0, 0, 60), new Vector3(0, 0, 120), new Vector3(-30, 0, 160), new Vector3(-80, 0, 170), new Vector3(-130, 0, 180), new Vector3(-160, 0, 220) };
 		Trigger("TriggerTurnLeft", root, new Vector3(-10, 0, 140), 0, new Vector3(40, 6, 40));
-		Trigger("TriggerTurnRight", root, new Vector3(-110, 0, 174), 0, new Vector3(30, 6, 30));
+		Trigger("TriggerTurnRight", root, new Vector3(-100, 0, 174), 0, new Vector3(40, 6, 30));
 
 		DemoTween tween = car.AddComponent<DemoTween>();
 		tween.TweenPath = path;

@@ -54,27 +54,32 @@ public static partial class Scenes
 		TestScripts(root, camera);
 	}
 
-	// A list to scroll, in an HD and an SD form, with its scroll bar and buttons.
+	// A list to scroll, in an HD and an SD form, with its scroll bar and buttons: eight rows
+	// (a label's height is its font size), the first at the top of the clip area.
 	static void ScrollList(GameObject gui)
 	{
 		GameObject list = Obj("Scroll Panel", gui);
 		UIPanel panel = list.AddComponent<UIPanel>();
-		panel.clipRange = new Vector4(0, 0, 400, 300);
+		panel.clipRange = new Vector4(0, -125, 400, 300);
 		UIDraggablePanel draggable = list.AddComponent<UIDraggablePanel>();
 		GameObject bar = Obj("Scrollbar", gui);
 		draggable.verticalScrollBar = bar.AddComponent<UIScrollBar>();
 		bar.AddComponent<ScrollbarHelper>();
 		Label("Label Scrollbar Thumb", bar);
 		ResolutionSwitchPanel clip = list.AddComponent<ResolutionSwitchPanel>();
-		clip.hdSettings = new Vector4(0, 0, 800, 600);
-		clip.sdSettings = new Vector4(0, 0, 400, 300);
+		clip.hdSettings = new Vector4(0, -250, 800, 600);
+		clip.sdSettings = new Vector4(0, -125, 400, 300);
 		ResolutionSwitch resolution = list.AddComponent<ResolutionSwitch>();
 		GameObject hd = Obj("List HD", list);
 		GameObject sd = Obj("List SD", list);
 		for (int i = 0; i < 8; i++)
 		{
-			Label("Label HD " + i, hd).transform.localPosition = new Vector3(0, -i * 100, 0);
-			Label("Label SD " + i, sd).transform.localPosition = new Vector3(0, -i * 50, 0);
+			Transform row = Label("Label HD " + i, hd).transform;
+			row.localPosition = new Vector3(0, -i * 100, 0);
+			row.localScale = new Vector3(100, 100, 1);
+			row = Label("Label SD " + i, sd).transform;
+			row.localPosition = new Vector3(0, -i * 50, 0);
+			row.localScale = new Vector3(50, 50, 1);
 		}
 		resolution.hdObject = new GameObject[] { hd };
 		resolution.sdObject = new GameObject[] { sd };

@@ -150,10 +150,10 @@ public class DemoTests
 		Assert.False(loader.IsInfoActive());
 		World.Run(1.5f);
 		Assert.True(loader.IsInfoActive());
-		Assert.Equal(new Vector3(0, 20, 0), camera.localPosition);
+		Assert.True(new Vector3(0, 20, 0) == camera.localPosition);
 		World.Do("press Button Cam 1");
 		World.Run(1.5f);
 		Assert.False(loader.IsInfoActive());
-		Assert.Equal(new Vector3(8, 2, 0), camera.localPosition);
+		Assert.True(new Vector3(8, 2, 0) == camera.localPosition);
 	}
 }

@@ -108,12 +108,13 @@ public class StartScreenTests
 		TextureTest test = World.Find<TextureTest>("Texture Test");
 		Texture2D drawn = (Texture2D)test.r1.material.mainTexture;
 		Assert.NotSame(test.TTexture, drawn);
-		Assert.Equal(Color.red, drawn.GetPixels()[3 + 8 * 16]);
-		Assert.Equal(Color.red, drawn.GetPixels()[11 + 0 * 16]);
-		Assert.Equal(Color.red, drawn.GetPixels()[8 + 3 * 16]);
-		Assert.Equal(Color.red, drawn.GetPixels()[15 + 11 * 16]);
-		Assert.Equal(Color.clear, drawn.GetPixels()[8 + 8 * 16]);
-		Assert.Equal(Color.clear, test.TTexture.GetPixels()[3 + 8 * 16]);
+		Color[] pixels = drawn.GetPixels(0, 0, 16, 16);
+		Assert.Equal(Color.red, pixels[3 + 8 * 16]);
+		Assert.Equal(Color.red, pixels[11 + 0 * 16]);
+		Assert.Equal(Color.red, pixels[8 + 3 * 16]);
+		Assert.Equal(Color.red, pixels[15 + 11 * 16]);
+		Assert.Equal(Color.clear, pixels[8 + 8 * 16]);
+		Assert.Equal(Color.clear, test.TTexture.GetPixels(0, 0, 16, 16)[3 + 8 * 16]);
 
 		World.Do("slider Slider Light Height 1");
 		World.Do("slider Slider Light Tilt 1");
@@ -141,14 +142,20 @@ public class StartScreenTests
 		// 768 pixels high at no known DPI: the SD list.
 		Assert.NotNull(GameObject.Find("List SD"));
 		Assert.Null(GameObject.Find("List HD"));
+		// Eight rows 50 apart in a 300-high clip: the list stops where its last row is shown.
 		Transform list = GameObject.Find("Scroll Panel").transform;
+		UIScrollBar bar = World.Find<UIScrollBar>("Scrollbar");
 		World.Do("press Button Scroll Down");
-		World.Run(1);
-		float down = list.localPosition.y;
-		Assert.True(down > 0);
+		Assert.InRange(list.localPosition.y, 1, 99);
+		Assert.Equal(list.localPosition.y / 100, bar.scrollValue, 3);
+		for (int i = 0; i < 3; i++) World.Do("press Button Scroll Down");
+		World.Run(2);
+		Assert.Equal(100, list.localPosition.y, 3);
+		Assert.Equal(1, bar.scrollValue, 3);
 		World.Do("press Button Scroll Up");
-		World.Run(1);
-		Assert.True(list.localPosition.y < down);
+		World.Run(2);
+		Assert.Equal(0, list.localPosition.y, 3);
+		Assert.Equal(0, bar.scrollValue, 3);
 
 		Screen.dpi = 160;
 		World.Do("scene MapBuilder");

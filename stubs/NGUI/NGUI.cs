@@ -63,15 +63,28 @@ public class UIScrollBar : UIWidget
 	public float scrollValue;
 }
 
-// A panel whose momentum moves it vertically, within its top bound.
+// A panel whose momentum moves its content vertically behind a clip area that stays in place:
+// clipRange, taken at the panel's rest position.
 public class UIDraggablePanel : MonoBehaviour
 {
-	public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
+	public enum ShowCondition { Always, OnlyIfNeeded }
 
 	public UIScrollBar verticalScrollBar;
 	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public Vector3 currentMomentum = Vector3.zero;
 	const float momentumDamping = 0.9f;
+
+	// The lowest and highest point of the shown widgets, relative to the panel.
+	void Extent(out float low, out float high)
+	{
+		low = high = 0;
+		foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
+		{
+			float y = w.transform.position.y - transform.position.y;
+			low = Mathf.Min(low, y - w.transform.localScale.y / 2);
+			high = Mathf.Max(high, y + w.transform.localScale.y / 2);
+		}
+	}
 
 	// The content is taller than the panel's clip area.
 	public bool shouldMoveVertically
@@ -79,27 +92,40 @@ public class UIDraggablePanel : MonoBehaviour
 		get
 		{
 			UIPanel panel = GetComponent<UIPanel>();
-			float low = 0, high = 0;
-			foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
-			{
-				float y = w.transform.position.y - transform.position.y;
-				low = Mathf.Min(low, y - w.transform.localScale.y / 2);
-				high = Mathf.Max(high, y + w.transform.localScale.y / 2);
-			}
+			float low, high;
+			Extent(out low, out high);
 			return panel != null && high - low > panel.clipRange.w;
 		}
 	}
 
+	// The panel heights at which the content's top stands at the clip's top (the start) and its
+	// bottom at the clip's bottom (the end, where the last row is in view).
+	void Range(out float start, out float end)
+	{
+		Vector4 clip = GetComponent<UIPanel>().clipRange;
+		float low, high;
+		Extent(out low, out high);
+		start = clip.y + clip.w / 2 - high;
+		end = Mathf.Max(start, clip.y - clip.w / 2 - low);
+	}
+
+	// 0 at the start, 1 at the end.
 	public void UpdateScrollbars(bool recalculateBounds)
 	{
-		if (verticalScrollBar != null) verticalScrollBar.scrollValue = Mathf.Clamp01(transform.localPosition.y / 1000f);
+		if (verticalScrollBar == null) return;
+		float start, end;
+		Range(out start, out end);
+		verticalScrollBar.scrollValue = end > start ? Mathf.Clamp01((transform.localPosition.y - start) / (end - start)) : 0f;
 	}
 
 	public bool RestrictWithinBounds(bool instant)
 	{
+		float start, end;
+		Range(out start, out end);
 		Vector3 p = transform.localPosition;
-		if (p.y >= 0) return false;
-		p.y = 0;
+		float y = Mathf.Clamp(p.y, start, end);
+		if (y == p.y) return false;
+		p.y = y;
 		transform.localPosition = p;
 		return true;
 	}
@@ -116,7 +142,7 @@ public class UIDraggablePanel : MonoBehaviour
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once }
 
 	public delegate void OnFinished(UITweener tween);
 
@@ -149,25 +175,8 @@ public abstract class UITweener : MonoBehaviour
 		waited += Time.deltaTime;
 		if (waited < delay) return;
 		float step = duration > 0 ? Time.deltaTime / duration : 1f;
-		factor += forward ? step : -step;
-		bool finished = false;
-		if (factor >= 1f || factor <= 0f)
-		{
-			if (style == Style.Once)
-			{
-				factor = Mathf.Clamp01(factor);
-				finished = true;
-			}
-			else if (style == Style.Loop)
-			{
-				factor = forward ? factor - 1f : factor + 1f;
-			}
-			else
-			{
-				factor = Mathf.Clamp01(factor);
-				forward = !forward;
-			}
-		}
+		factor = Mathf.Clamp01(factor + (forward ? step : -step));
+		bool finished = factor == 1f || factor == 0f;
 		OnUpdate(factor);
 		if (finished)
 		{
@@ -183,7 +192,6 @@ public abstract class UITweener : MonoBehaviour
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
 		comp.delay = 0;
-		comp.style = Style.Once;
 		comp.onFinished = null;
 		comp.forward = true;
 		comp.factor = 0;

@@ -288,7 +288,6 @@ namespace UnityEngine
 				if (b.awoken) Send(b, "OnDestroy");
 			}
 			c.destroyed = true;
-			Physics.Forget(c);
 		}
 
 		internal static AsyncOperation RequestLoad(string name, bool additive)
@@ -464,18 +463,13 @@ namespace UnityEngine
 		static float scale = 1f;
 		static float levelStart;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
 		public static float timeScale { get { return scale; } set { scale = Mathf.Max(0f, value); } }
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
-			realtimeSinceStartup += dt;
 			deltaTime = dt * scale;
 			time += deltaTime;
 			frameCount++;
@@ -486,13 +480,13 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			scale = 1f;
-			time = levelStart = realtimeSinceStartup = 0;
+			time = levelStart = 0;
 			deltaTime = 0;
 			frameCount = 0;
 		}
 	}
 
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
+	public enum SystemLanguage { German, English, Chinese, Unknown }
 
 	public static class Application
 	{

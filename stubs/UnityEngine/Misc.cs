@@ -13,7 +13,7 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public bool orthographic;
 		public float orthographicSize = 1f;
-		public float fieldOfView = 60f;
+		const float fieldOfView = 60f;
 
 		public static Camera main
 		{
@@ -73,8 +73,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; protected set; }
+		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
@@ -87,8 +87,6 @@ namespace UnityEngine
 			this.height = height;
 			pixels = new Color[width * height];
 		}
-
-		public Color[] GetPixels() { return GetPixels(0, 0, width, height); }
 
 		public Color[] GetPixels(int x, int y, int w, int h)
 		{
@@ -139,16 +137,16 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		public Mesh sharedMesh = new Mesh();
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+		// Copies of the object share the mesh.
+		Mesh shared = new Mesh();
+		public Mesh mesh { get { return shared; } }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material[] mats = { new Material() };
 
-		public Material material { get { return mats[0]; } set { mats[0] = value; } }
+		public Material material { get { return mats[0]; } }
 		public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
 
 		// World bounds of the mesh (a unit box where the object has no mesh filter).
@@ -203,13 +201,14 @@ namespace UnityEngine
 		public static float volume = 1f;
 	}
 
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+	// The scenes' fog mode; no script names one.
+	public enum FogMode { }
 
 	public static class RenderSettings
 	{
 		public static bool fog;
 		public static Color fogColor;
-		public static FogMode fogMode = FogMode.ExponentialSquared;
+		public static FogMode fogMode;
 		public static float fogDensity;
 		public static float fogStartDistance;
 		public static float fogEndDistance = 300f;
@@ -301,9 +300,10 @@ namespace UnityEngine
 		public static IEnumerable<KeyValuePair<string, object>> All() { return Values; }
 	}
 
-	public enum KeyCode { None, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { DownArrow, RightArrow, LeftArrow }
 
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	// 0, the default, is a device that reports no orientation.
+	public enum DeviceOrientation { LandscapeLeft = 1, LandscapeRight }
 
 	// What the player's device reports; the host sets it.
 	public static class Input
@@ -314,7 +314,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static DeviceOrientation deviceOrientation { get; set; }
+		public static DeviceOrientation deviceOrientation { get; }
 
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
 		public static bool GetMouseButton(int b) { return mouseHeld[b]; }
@@ -339,7 +339,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
@@ -347,7 +346,7 @@ namespace UnityEngine
 		public static int width = 1024;
 		public static int height = 768;
 		public static float dpi;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
 
 	public static class Debug
@@ -364,11 +363,9 @@ namespace UnityEngine
 			if (output != null) output.WriteLine(kind + (message == null ? "Null" : message.ToString()));
 		}
 
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 		public static void DebugBreak() { }

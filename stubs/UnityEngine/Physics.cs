@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
@@ -39,17 +39,12 @@ namespace UnityEngine
 		}
 
 		// Local center and half size of the shape's box.
-		internal virtual void Shape(out Vector3 center, out Vector3 half) { center = Vector3.zero; half = Vector3.zero; }
+		internal abstract void Shape(out Vector3 center, out Vector3 half);
 
-		internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal)
-		{
-			distance = 0;
-			normal = Vector3.up;
-			return false;
-		}
+		internal abstract bool Raycast(Ray ray, out float distance, out Vector3 normal);
 
 		// The world point of this collider nearest to p.
-		internal virtual Vector3 ClosestPoint(Vector3 p) { return transform.position; }
+		internal abstract Vector3 ClosestPoint(Vector3 p);
 	}
 
 	public class BoxCollider : Collider
@@ -114,7 +109,6 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 
 		internal float WorldRadius
@@ -124,7 +118,7 @@ namespace UnityEngine
 
 		internal override void Shape(out Vector3 c, out Vector3 half)
 		{
-			c = center;
+			c = Vector3.zero;
 			Vector3 s = transform.lossyScale;
 			float r = WorldRadius;
 			half = new Vector3(r / Mathf.Abs(s.x), r / Mathf.Abs(s.y), r / Mathf.Abs(s.z));
@@ -132,7 +126,7 @@ namespace UnityEngine
 
 		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal)
 		{
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			float r = WorldRadius;
 			Vector3 oc = ray.origin - c;
 			float b = Vector3.Dot(oc, ray.direction);
@@ -149,7 +143,7 @@ namespace UnityEngine
 
 		internal override Vector3 ClosestPoint(Vector3 p)
 		{
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			Vector3 d = p - c;
 			return d.magnitude <= WorldRadius ? p : c + d.normalized * WorldRadius;
 		}
@@ -191,8 +185,6 @@ namespace UnityEngine
 		static readonly Dictionary<int, Collider> byId = new Dictionary<int, Collider>();
 
 		internal static void Clear() { contacts.Clear(); byId.Clear(); }
-
-		internal static void Forget(Component c) { }
 
 		static List<Collider> LiveColliders()
 		{
@@ -252,7 +244,7 @@ namespace UnityEngine
 		{
 			if (!a.bounds.Intersects(b.bounds)) return false;
 			SphereCollider sa = a as SphereCollider, sb = b as SphereCollider;
-			if (sa != null) return (b.ClosestPoint(a.transform.TransformPoint(sa.center)) - a.transform.TransformPoint(sa.center)).magnitude <= sa.WorldRadius;
+			if (sa != null) return (b.ClosestPoint(a.transform.position) - a.transform.position).magnitude <= sa.WorldRadius;
 			if (sb != null) return Overlap(b, a);
 			return BoxesOverlap((BoxCollider)a, (BoxCollider)b);
 		}

@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, loop }
 	public enum EaseType { linear, easeInOutQuart }
 
 	string tweenName;
@@ -19,7 +19,6 @@ public class iTween : MonoBehaviour
 	string onUpdate, onComplete;
 	GameObject onUpdateTarget;
 	bool isLocal;
-	bool backwards;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -100,8 +99,7 @@ public class iTween : MonoBehaviour
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) return;
 		float p = time > 0 ? Mathf.Clamp01((elapsed - delay) / time) : 1f;
-		float eased = Ease(backwards ? 1f - p : p);
-		object v = Value(eased);
+		object v = Value(Ease(p));
 		if (isMove)
 		{
 			if (isLocal) transform.localPosition = (Vector3)v;
@@ -120,45 +118,44 @@ public class iTween : MonoBehaviour
 			return;
 		}
 		elapsed = delay;
-		if (loopType == LoopType.pingPong) backwards = !backwards;
 	}
 
-	// Catmull-Rom spline through the nodes, with the end nodes repeated.
-	static Vector3 Interp(Vector3[] pts, float t)
+	// The path is a smooth curve through every node: between two nodes a cubic that leaves each
+	// node along the line from the node before it to the node after it (at an end, toward its
+	// neighbour).
+	static Vector3 Heading(Vector3[] path, int node)
 	{
-		int sections = pts.Length - 3;
-		int cur = Mathf.Min(Mathf.FloorToInt(t * sections), sections - 1);
-		float u = t * sections - cur;
-		Vector3 a = pts[cur], b = pts[cur + 1], c = pts[cur + 2], d = pts[cur + 3];
-		return 0.5f * ((-a + 3f * b - 3f * c + d) * (u * u * u) + (2f * a - 5f * b + 4f * c - d) * (u * u) + (-a + c) * u + 2f * b);
+		int before = Mathf.Max(node - 1, 0), after = Mathf.Min(node + 1, path.Length - 1);
+		return (path[after] - path[before]) / (after - before);
 	}
 
-	static Vector3[] Controls(Vector3[] path)
+	// The point (or, with slope, the rate of change) at u from 0 to 1 between nodes k and k + 1.
+	static Vector3 Between(Vector3[] path, int k, float u, bool slope)
 	{
-		Vector3[] pts = new Vector3[path.Length + 2];
-		Array.Copy(path, 0, pts, 1, path.Length);
-		pts[0] = pts[1] + (pts[1] - pts[2]);
-		pts[pts.Length - 1] = pts[pts.Length - 2] + (pts[pts.Length - 2] - pts[pts.Length - 3]);
-		return pts;
+		Vector3 leave = Heading(path, k), arrive = Heading(path, k + 1), chord = path[k + 1] - path[k];
+		Vector3 bend = 3f * chord - 2f * leave - arrive, twist = leave + arrive - 2f * chord;
+		if (slope) return leave + 2f * u * bend + 3f * u * u * twist;
+		return path[k] + u * (leave + u * (bend + u * twist));
 	}
 
+	// percent shares the curve among the stretches by their straight lengths.
 	public static Vector3 PointOnPath(Vector3[] path, float percent)
 	{
-		return Interp(Controls(path), Mathf.Clamp01(percent));
+		float total = 0;
+		for (int k = 0; k + 1 < path.Length; k++) total += Vector3.Distance(path[k], path[k + 1]);
+		float left = Mathf.Clamp01(percent) * total;
+		int at = 0;
+		for (; at + 2 < path.Length && left > Vector3.Distance(path[at], path[at + 1]); at++) left -= Vector3.Distance(path[at], path[at + 1]);
+		float stretch = Vector3.Distance(path[at], path[at + 1]);
+		return Between(path, at, stretch > 0 ? Mathf.Clamp01(left / stretch) : 0f, false);
 	}
 
+	// Each stretch's length is the integral of its speed, by Gauss' three-point rule.
 	public static float PathLength(Vector3[] path)
 	{
-		Vector3[] pts = Controls(path);
-		float length = 0;
-		Vector3 prev = Interp(pts, 0);
-		int samples = path.Length * 20;
-		for (int i = 1; i <= samples; i++)
-		{
-			Vector3 cur = Interp(pts, (float)i / samples);
-			length += Vector3.Distance(prev, cur);
-			prev = cur;
-		}
+		float length = 0, off = Mathf.Sqrt(0.6f) / 2f;
+		for (int k = 0; k + 1 < path.Length; k++)
+			length += (5f * Between(path, k, 0.5f - off, true).magnitude + 8f * Between(path, k, 0.5f, true).magnitude + 5f * Between(path, k, 0.5f + off, true).magnitude) / 18f;
 		return length;
 	}
 }
