@@ -339,8 +339,8 @@ public class RoadBuilder : MonoBehaviour
 		if (++roadSectionLength >= maxRoadSectionLength) {
 			if (SectionBuilt != null) {
 				SectionBuilt ();
-				roadStage++;
 			}
+			roadStage++;
 			// Throws if no segment has been generated yet. Exiting this segment later raises
 			// SectionExit.
 			sectionsLastSegment = generatedRoads [generatedRoads.Count - 1];

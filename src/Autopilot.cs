@@ -109,11 +109,17 @@ public class Autopilot : MonoBehaviour
 				)
 			)
 			{
-                currentRoadController = hit.transform.gameObject.GetComponent<RoadController>();
+                // A hit without a RoadController keeps the last road found, whose waypoints are
+                // followed on.
+                RoadController hitRoadController = hit.transform.gameObject.GetComponent<RoadController>();
+                if (hitRoadController != null)
+                {
+                    currentRoadController = hitRoadController;
+                }
                 currentRoadObstacle = hit.transform.gameObject.GetComponent<RoadObstacle>();
 
                 // The hit object's instance id identifies a road piece. A new piece restarts at
-                // waypoint 0 and, when it has a RoadController, takes that road's target velocity.
+                // waypoint 0 and takes the target velocity of the road followed.
                 currentRoadName = hit.transform.gameObject.GetInstanceID().ToString();
                 if (currentRoadName != lastRoadName)
                 {
@@ -171,8 +177,9 @@ public class Autopilot : MonoBehaviour
 						{
 							waypointPointer = currentRoadController.waypointsL.Length - 1;
 						}
-						// A waypoint speed of 0 keeps the current target velocity.
-						if(currentRoadController.waypointsL[waypointPointer].speed > 0)
+						// A waypoint speed of 0 keeps the current target velocity; an empty list
+						// (pointer -1) keeps it too.
+						if(waypointPointer >= 0 && currentRoadController.waypointsL[waypointPointer].speed > 0)
 						{
 							targetVelocity = Mathf.Clamp(currentRoadController.waypointsL[waypointPointer].speed * velocityMultiplier, 0, velocityLimit);
 						}
@@ -183,7 +190,7 @@ public class Autopilot : MonoBehaviour
 						{
 							waypointPointer = currentRoadController.waypointsR.Length - 1;
 						}
-						if(currentRoadController.waypointsR[waypointPointer].speed > 0)
+						if(waypointPointer >= 0 && currentRoadController.waypointsR[waypointPointer].speed > 0)
 						{
 							targetVelocity = Mathf.Clamp(currentRoadController.waypointsR[waypointPointer].speed * velocityMultiplier, 0, velocityLimit);
 						}

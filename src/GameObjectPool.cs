@@ -19,6 +19,8 @@ public class GameObjectPool
 		prefabMap = new Dictionary<string, GameObject>();
 		poolMap = new Dictionary<string, Queue<GameObject>>();
 		poolContainer = new GameObject("Pool");
+		// Kept across scene loads, as the pool itself is.
+		UnityEngine.Object.DontDestroyOnLoad(poolContainer);
 	}
 	
 	public static GameObjectPool Instance

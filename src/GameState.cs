@@ -209,7 +209,7 @@ public class GameState : MonoBehaviour {
         PlayerPrefs.SetInt("points", points);
         PlayerPrefs.SetInt("level", level);
         PlayerPrefs.SetInt("unlockedLevel", unlockedLevel);
-        PlayerPrefs.SetString("language", userLanguage.ToString());
+        PlayerPrefs.SetString("language", GetUserLanguage().ToString());
         PlayerPrefs.Save();
     }
 

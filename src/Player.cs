@@ -101,7 +101,7 @@ public class Player : MonoBehaviour
 
     void Update()
     {
-        output +=  "Player\n";
+        output =  "Player\n";
         output += "FPS "+Mathf.Round(fps)+"\n";
         output += "Control Mode " + controlMode + "\n";
         output += "Steering " + steering + "\n";
@@ -262,9 +262,10 @@ public class Player : MonoBehaviour
                     minDistance = tempDistance;                    
                 }
         }
+        wpDir = waypointsR[minWId].transform.position - transform.position;
         Debug.Log(Vector3.Dot(wpDir.normalized, transform.forward));
-        // Tests only the last waypoint's direction, not the chosen one; a dot below -0.7 means
-        // roughly more than 134 degrees from facing it.
+        // Tests the chosen waypoint's direction; a dot below -0.7 means roughly more than 134
+        // degrees from facing it.
         if (Vector3.Dot(wpDir.normalized, transform.forward) < -0.7f)
         {
             return true;
@@ -351,7 +352,7 @@ public class Player : MonoBehaviour
             Vector3 refledctedVector = Vector3.Reflect(inDirection, hit.normal);
             int resultingDirection = autopilot.GetCurrentWaypointId() - 1;
             if (resultingDirection < 0) resultingDirection = 0;
-            transform.localEulerAngles = Vector3.Lerp(roadController.waypointsR[resultingDirection].transform.position - transform.position, refledctedVector, 0.5f);
+            transform.rotation = Quaternion.LookRotation(Vector3.Lerp(roadController.waypointsR[resultingDirection].transform.position - transform.position, refledctedVector, 0.5f));
             Debug.DrawRay(transform.position, refledctedVector, Color.red, 5.0f);
             Debug.DrawLine(transform.position, roadController.waypointsR[resultingDirection].transform.position, Color.green, 5.0f);
         }

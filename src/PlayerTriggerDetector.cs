@@ -25,10 +25,11 @@ public class PlayerTriggerDetector : MonoBehaviour {
                 break;
             case "BlockCollider":
                 // Staying in a block collider for 3 seconds triggers a reposition; leaving it
-                // earlier cancels.
+                // earlier cancels, and the timer of an earlier entry does nothing.
                 if (!inTrigger)
                 {
                     inTrigger = true;
+                    triggerTime = Time.time;
                     StartCoroutine(resetTimer());
                 }
 
@@ -71,8 +72,9 @@ public class PlayerTriggerDetector : MonoBehaviour {
     }
 
     IEnumerator resetTimer() { 
+        float enteredAt = triggerTime;
         yield return new WaitForSeconds(3.0f);
-        if (inTrigger)
+        if (inTrigger && enteredAt == triggerTime)
         {
             StartCoroutine(CollisionWithObstalce());
             inTrigger = false;

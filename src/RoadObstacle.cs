@@ -81,8 +81,7 @@ using System.Collections.Generic;
 		obst = pool.Fetch(availableObstacleNames[selected]);
 
 		obst.transform.parent=obstacleParent.transform;
-		// The catch only logs. The obstacle has already been fetched and is still recorded in
-		// usedObstacles.
+		// An entry without an anchor gives the obstacle back to the pool and places nothing.
 		try{
 				Vector3 testPos = availableAnchors[selected].position;
 				obst.transform.position = testPos;
@@ -90,6 +89,8 @@ using System.Collections.Generic;
 				obst.transform.localScale = availableAnchors [selected].localScale;
 			}catch{
 				Debug.LogError ("RoadObstacle: id not found \""+selected+"\" number \""+count+"\"");
+				pool.Release(obst);
+				return false;
 			}
 
 		// Vehicles store their origin so that they can find the obstacle that spawned them.

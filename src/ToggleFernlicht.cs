@@ -154,10 +154,9 @@ public class ToggleFernlicht : MonoBehaviour {
 				Debug.Log("1");
 			}
 			else
-			if(!automaticLight && myAutopilot != null && myAutopilot.currentRoadController.roadType != RoadBuilder.RoadType.City)
+			if(!automaticLight && myAutopilot != null && (myAutopilot.currentRoadController == null || myAutopilot.currentRoadController.roadType != RoadBuilder.RoadType.City))
 			{
-				// The city check uses currentRoadController without a null check, so a press
-				// before a road exists throws.
+				// Before a road is found no town is known, so the high beam comes on.
 				newLightStatus = Lightstatus.Fernlicht;
 			}
 			else

@@ -18,5 +18,11 @@ public class LanguageTests
 		UnityEngine.PlayerPrefs.Save();
 		World.Restart("en_US.UTF-8");
 		Assert.Equal("驶出车道！", LanguageManager.instance.GetText("Fahrbahn verlassen!"));
+
+		// Saved before any text was asked for, the language stored is the system's.
+		UnityEngine.PlayerPrefs.DeleteAll();
+		UnityEngine.Engine.Reset();
+		GameState.instance.enabled = false;
+		Assert.Equal("English", UnityEngine.PlayerPrefs.GetString("language"));
 	}
 }

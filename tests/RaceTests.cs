@@ -79,6 +79,55 @@ public class RaceTests
 		Assert.StartsWith("+", World.Text("Label Penalty"));
 		Assert.True(GameObject.Find("MainCar").GetComponent<Autopilot>().activated);
 		Assert.True(World.Find<UITexture>("Autopilot Sign").enabled);
+
+		// Back into the side within 3 seconds: only 3 seconds in it since then call the rescue.
+		GameObject car = GameObject.Find("MainCar");
+		GameObject side = new GameObject("Side");
+		side.tag = "BlockCollider";
+		Collider block = side.AddComponent<BoxCollider>();
+		World.Run(5);
+		car.SendMessage("OnTriggerEnter", block);
+		World.Run(2);
+		car.SendMessage("OnTriggerExit", block);
+		car.SendMessage("OnTriggerEnter", block);
+		World.Run(1.5f);
+		Assert.True(car.GetComponent<Autopilot>().enabled);
+		Assert.True(World.RunUntil(() => !car.GetComponent<Autopilot>().enabled, 2));
+	}
+
+	// A piece on the road layer across the road ahead of the car.
+	static GameObject Piece(Transform car)
+	{
+		GameObject piece = new GameObject("Piece");
+		piece.layer = LayerMask.NameToLayer("TopLightPotentiallyLit");
+		piece.transform.position = car.position + car.forward * 20 + Vector3.up;
+		piece.AddComponent<BoxCollider>().size = new Vector3(40, 0.5f, 40);
+		return piece;
+	}
+
+	[Fact]
+	public void PiecesWithoutRoadOrWaypointsAreDrivenOver()
+	{
+		Race();
+		DriveWell();
+		World.Run(6);
+		Autopilot pilot = GameObject.Find("MainCar").GetComponent<Autopilot>();
+		RoadController road = pilot.currentRoadController;
+		GameObject obstacle = Piece(pilot.transform);
+		obstacle.AddComponent<RoadObstacle>().obstacles = new RoadObstacle.RoadObstacleContainer[0];
+		World.Run(0.3f);
+		Assert.Equal(obstacle.GetInstanceID().ToString(), pilot.currentRoadName);
+		Assert.Same(road, pilot.currentRoadController);
+		Object.DestroyImmediate(obstacle);
+
+		// A road without waypoints: its target stays the default one, far behind the probe.
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Debug.output = log;
+		RoadController bare = Piece(pilot.transform).AddComponent<RoadController>();
+		bare.waypointsL = bare.waypointsR = new WaypointContainer[0];
+		World.Run(0.3f);
+		Assert.Same(bare, pilot.currentRoadController);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
@@ -122,6 +171,9 @@ public class RaceTests
 		World.Run(2);
 		Assert.Equal(clock, World.Text("Label Milliseconds"));
 		Assert.Equal(position, car.position);
+		// The player's debug text is written anew each frame, not added to.
+		string debugText = (string)typeof(Player).GetField("output", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(car.GetComponent<Player>());
+		Assert.True(debugText.Length < 200);
 		World.Do("press Button Resume");
 		World.Run(1);
 		Assert.NotEqual(clock, World.Text("Label Milliseconds"));

@@ -89,10 +89,14 @@ public class StartScreenTests
 		Assert.Equal("Demo GUI", loader.CurrentSceneName);
 		Assert.Null(GameObject.Find("Game"));
 
+		// The road pool of a race outlives the load of the next race alone.
+		loader.LoadScene("Game");
+		World.Run(1);
 		SceneManager.instance.ChangeScene(SceneManager.Scenes.Game);
 		Assert.True(World.Find<UISprite>("Sprite (Loading)").enabled);
 		World.Run(1.5f);
 		Assert.Equal("Game", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("Pool"));
 		Assert.Equal("Achtung...", World.Text("Label Message"));
 
 		SceneManager.instance.ChangeScene(SceneManager.Scenes.AFS);
