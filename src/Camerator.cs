@@ -201,6 +201,7 @@ public class Camerator : MonoBehaviour {
 			
 			if (position == null || target == null) {
 				Debug.Log("Camerator target and position should not be null!");
+				return;
 			}
 			
 			if(!Application.isPlaying || !isInited) {
@@ -252,7 +253,7 @@ public class Camerator : MonoBehaviour {
 		PolarAngle = float.IsNaN(PolarAngle) ? 0 : Mathf.Clamp(PolarAngle, PolarAngleMin, PolarAngleMax);
 		Distance = Mathf.Clamp(Distance, DistanceMin, DistanceMax);
 		
-		if (position != null) {
+		if (position != null && target != null) {
             // Spherical to Cartesian in Target's frame, with y as the polar axis. Polar PI/2,
             // azimuth 0 and distance 5 give local (5, 0, 0).
             var vector = Target.transform.TransformPoint(new Vector3(Mathf.Cos(AzimuthAngle) * Mathf.Sin(PolarAngle),

@@ -23,6 +23,10 @@ public class CameratorTargetProvider : MonoBehaviour {
    }
 
    public void SetId (int id, bool animateAnyway) {
+      // The same id animates only when asked to anyway.
+      if (id == this.id && !animateAnyway) {
+         return;
+      }
       Id = id;
       UpdateId ();
       camerator.Animate ();

@@ -87,7 +87,7 @@ public class DemoInterface : MonoBehaviour, IDemo {
             isInfoActive = true;
         }
     }
-    public bool IsInfoActive() {
+    public virtual bool IsInfoActive() {
         return isInfoActive;
     }
 

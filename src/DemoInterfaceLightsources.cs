@@ -6,10 +6,9 @@ using UnityEngine;
 public class DemoInterfaceLightsources : DemoInterface {
 
     /// <summary>
-    /// Hides the base method, so callers holding a DemoInterface reference still get the base
-    /// result.
+    /// Overrides the base method, so callers holding a DemoInterface reference get it too.
     /// </summary>
-    public new bool IsInfoActive() {
+    public override bool IsInfoActive() {
         return true;
     }
 

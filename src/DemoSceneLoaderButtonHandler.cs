@@ -10,9 +10,11 @@ public class DemoSceneLoaderButtonHandler : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Both a press and a release call LoadScene, on top of any call from OnClick.
+	/// Only a release calls LoadScene; the OnClick of the same release asks for the same scene.
 	/// </summary>
 	void OnPress (bool isDown) {
-		sceneLoader.LoadScene(SceneName);
+		if (!isDown) {
+			sceneLoader.LoadScene(SceneName);
+		}
 	}
 }

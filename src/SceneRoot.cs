@@ -124,8 +124,8 @@ public class SceneLoader : MonoBehaviour
 
         if (this.screenblanker != null)
         {
-            // TweenAlpha's finish callback receives only the tweener, so the name is kept here for
-            // Dings.
+            // The load starts once the blanker has faded in. TweenAlpha's finish callback receives
+            // only the tweener, so the name is kept here for Dings.
             tweenWaitingName = name;
             TweenAlpha ta = TweenAlpha.Begin(this.screenblanker, 0.2f, 1);
             ta.onFinished = Dings;
@@ -137,7 +137,10 @@ public class SceneLoader : MonoBehaviour
 			startup = false;
 			GameCenter.GetInstance().Auth();
 		}
-        StartCoroutine(LoadSceneAsync(name));
+        if (this.screenblanker == null)
+        {
+            StartCoroutine(LoadSceneAsync(name));
+        }
     }
 
     private void Dings(UITweener tween)

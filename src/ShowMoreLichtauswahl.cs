@@ -29,6 +29,9 @@ public class ShowMoreLichtauswahl : MonoBehaviour {
 	
 	void OnPress(bool isPressed)
     {
+		// Acts on release only, so one click loads once.
+		if(isPressed) return;
+		
 		// When several objects are active, the last match wins (vHDG over aHDG and so on); when
 		// none is, the earlier value is kept.
 		if(Abbiegelicht.active == true)

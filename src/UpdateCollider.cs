@@ -54,7 +54,7 @@ public class UpdateCollider : MonoBehaviour {
 				break;
 						
 			case UIWidget.Pivot.Top:
-				cachedCollider.center += new Vector3(0,sizeoffset.y*targetTransform.localScale.y/-2,0);
+				cachedCollider.center += new Vector3(0,sizeoffset.y*targetTransform.localScale.y/-2,depth);
 				break;
 			case UIWidget.Pivot.TopLeft:
 				cachedCollider.center += new Vector3(sizeoffset.x*targetTransform.localScale.x/2,sizeoffset.y*targetTransform.localScale.y/-2	,depth);
@@ -69,7 +69,7 @@ public class UpdateCollider : MonoBehaviour {
 				cachedCollider.center += new Vector3(sizeoffset.x*targetTransform.localScale.x/-2,0,depth);
 				break;
 			case UIWidget.Pivot.Center:
-				cachedCollider.center += new Vector3(cachedCollider.center.x,cachedCollider.center.y,depth);
+				cachedCollider.center += new Vector3(0,0,depth);
 				break;			
 			}
 			}

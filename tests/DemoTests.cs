@@ -9,6 +9,7 @@ public class DemoTests
 		World.Start();
 		World.Do("scene Demo GUI");
 		World.Do("press Button " + button);
+		World.Run(0.5f);
 	}
 
 	static string Cookie()
@@ -24,12 +25,17 @@ public class DemoTests
 		Assert.Equal(" ", World.Text("Label Level Name"));
 		string[] buttons = { "AFS", "aHDG", "vHDG", "curve light", "turn light", "MatrixLED", "Lichtquellen" };
 		string[] names = { "AFS", "aHDG", "vHDG", "Kurvenlicht", "Abbiegelicht", "Matrix LED", "Lichtquellen" };
+		int loads = 0;
+		World.Find<DemoSceneLoader>("DemoSceneLoader").LoadingCompleted += () => loads++;
 		for (int i = 0; i < buttons.Length; i++)
 		{
-			World.Do("press Button " + buttons[i]);
+			// Each click, a long one too, loads its demo once.
+			World.Do("hold Button " + buttons[i] + " 0.5");
+			World.Run(0.5f);
 			Assert.Equal(names[i], World.Text("Label Level Name"));
 			Assert.NotNull(GameObject.Find(World.Find<DemoSceneLoader>("DemoSceneLoader").CurrentSceneName));
 		}
+		Assert.Equal(buttons.Length, loads);
 		Assert.Equal("Lichtquellen", World.Text("Label Long Level Name"));
 		Assert.Null(GameObject.Find("Demo GUI start"));
 	}

@@ -9,6 +9,7 @@ public class SceneEffectTests
 		World.Start();
 		World.Do("scene Demo GUI");
 		World.Do("press Button AFS");
+		World.Run(0.5f);
 		Camerator camerator = World.Find<Camerator>("Camerator");
 		float azimuth = camerator.AzimuthAngle;
 		World.Do("drag 512 384 700 384");
@@ -23,6 +24,7 @@ public class SceneEffectTests
 		World.Start();
 		World.Do("scene Demo GUI");
 		World.Do("press Button AFS");
+		World.Run(0.5f);
 		Renderer road = World.Find<Renderer>("Road");
 		float offset = road.material.mainTextureOffset.y;
 		World.Run(1);
@@ -42,6 +44,7 @@ public class SceneEffectTests
 		Assert.NotEqual(fogPlaced, fogFront.position);
 
 		World.Do("press Button turn light");
+		World.Run(0.5f);
 		World.Do("slider Slider 0.5");
 		World.Run(3);
 		Material left = World.Find<Renderer>("Car").materials[1];
@@ -54,6 +57,7 @@ public class SceneEffectTests
 		Assert.True(lit);
 
 		World.Do("press Button aHDG");
+		World.Run(0.5f);
 		LensFlare flare = World.Find<LensFlare>("Headlight Flare");
 		World.Do("press Button Info");
 		World.Run(1.5f);

@@ -129,6 +129,12 @@ public class StartScreenTests
 
 		Assert.Equal(new Vector3(200, 40, 1), World.Find<BoxCollider>("Button Sized").size);
 		Assert.Equal(new Vector3(100, 20, 0), World.Find<BoxCollider>("Button Sized").center);
+		// A centred sprite's collider stands on the sprite.
+		Transform background = GameObject.Find("Button Sized").transform.FindChild("Background");
+		background.GetComponent<UISlicedSprite>().pivot = UIWidget.Pivot.Center;
+		background.localPosition = new Vector3(5, 6, 0);
+		World.Run(0.1f);
+		Assert.Equal(new Vector3(5, 6, 0), World.Find<BoxCollider>("Button Sized").center);
 		Rect rect = World.Find<Camera>("Viewport Camera").rect;
 		Assert.True(rect.width > 0 && rect.width < 1);
 	}
