@@ -38,6 +38,8 @@ public class AHDG : BaseLight
 		{
 			trackedObjects = new HashSet<GameObject>();
 		}
+		// Exits went unheard while deactivated; Stay tracks again the cars still inside.
+		trackedObjects.Clear();
 
 		sharedLightController.LightColliderDetector.TriggerEntered += LightTriggerEntered;
 		sharedLightController.LightColliderDetector.TriggerExit += LightTriggerExit;
@@ -177,6 +179,9 @@ public class AHDG : BaseLight
 		if (newIndexOncoming > -1 || newIndexAhead > -1)
 		{
 			iTween.StopByName(TWEEN_AHDG_NAME);
+			// The beam turns aside from the car tracked last.
+			curveLight.OverrideRotation = rotation;
+			curveLight.DoOverrideRotation = true;
 
 			// When cars come from both sides the previous data and index are kept unchanged.
 			if (newIndexOncoming > -1 && newIndexAhead > -1) //case 1: both coming in

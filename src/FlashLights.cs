@@ -41,6 +41,10 @@ public class FlashLights : MonoBehaviour
 
 	private void SetFlash( Collider other, bool activate )
 	{
+		// Only a beam switches the flares; the car body and others leave them as they are.
+		if( other.gameObject.tag != "Lightbeam" )
+			return;
+		
 		bool flash = false;
 		
 		if( activate )

@@ -110,7 +110,8 @@ public class MoveObjectArrayCircle : MonoBehaviour {
         Length = Bend.GetComponent<Renderer>().bounds.size.z;
         Angle = Bend.angle * Mathf.Deg2Rad;
         // Arc length equals radius times angle, so a 60 unit bend at 90 degrees (about 1.571 rad)
-        // gives r of about 38.2. An angle of zero gives an infinite r.
+        // gives r of about 38.2. An angle of zero gives an infinite r, so a straight bend keeps the
+        // offset as it is.
         r = Length / Mathf.Abs(Angle);
 
         int sgn = (int)Mathf.Sign(Angle);
@@ -124,7 +125,7 @@ public class MoveObjectArrayCircle : MonoBehaviour {
 
         // x is offset by r so the arc's centre lies to the side of the bend, and a lateral offset
         // widens or narrows the radius.
-        Vector3 pos = new Vector3(Mathf.Sin(t) * (r + goc.Offset.x * sgn) - r * Mathf.Sign(Angle),
+        Vector3 pos = Angle == 0 ? goc.Offset : new Vector3(Mathf.Sin(t) * (r + goc.Offset.x * sgn) - r * Mathf.Sign(Angle),
                                             goc.Offset.y,
                                             Mathf.Cos(t) * (r + goc.Offset.x * sgn));
 

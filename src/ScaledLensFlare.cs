@@ -26,9 +26,10 @@ public class ScaledLensFlare : MonoBehaviour {
 		// Shown only within MaxDist, with the source in front of the camera and its forward axis
 		// turned toward the camera.
 		lensFlare.enabled = dist < MaxDist && towardness > 0 && lightness < 0;
-		// Distance scales against the span MaxDist-MinDist, so at MinDist=0, MaxDist=10, dist=5,
-		// Exp=1 brightness is halfway; towardness dims it off-axis.
-		lensFlare.brightness = (MinBrightness + (MaxBrightness-MinBrightness)*Mathf.Pow (dist/(MaxDist-MinDist), Exp)) * towardness * factor ;
+		// Distance past MinDist scales against the span MaxDist-MinDist, so at MinDist=0, MaxDist=10,
+		// dist=5, Exp=1 brightness is halfway; nearer than MinDist it is MinBrightness; towardness
+		// dims it off-axis.
+		lensFlare.brightness = (MinBrightness + (MaxBrightness-MinBrightness)*Mathf.Pow (Mathf.Max(dist-MinDist, 0)/(MaxDist-MinDist), Exp)) * towardness * factor ;
 	}
 
 	/// <summary>

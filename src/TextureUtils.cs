@@ -56,7 +56,7 @@ public static class TextureUtils {
 	/// trailing columns and rows that don't fill a whole block.
 	/// </summary>
 	public static Color[] SampleDown(Color[] buffer, int bufferWidth, int factor) {
-		Color[] buf = new Color[buffer.Length / (factor*factor)];
+		Color[] buf = new Color[(bufferWidth / factor) * (buffer.Length / bufferWidth / factor)];
 		int Width = bufferWidth / factor;
 		int Height = buf.Length / Width;
 		for (int bufInc=0, y=0; y<Height; y++) {
@@ -149,6 +149,8 @@ public static class TextureUtils {
 		byte[] pixelAdded = new byte[buffer.Length];
 
 		Color refCol = aBorderColor;
+		// A seed on the border fills nothing.
+		if(buffer[aX + aY * w] == refCol) return;
 
 		Queue<Point> nextPoints = new Queue<Point>();
 		nextPoints.Enqueue(new Point(aX, aY));
@@ -199,6 +201,8 @@ public static class TextureUtils {
 		byte[] pixelAdded = new byte[buffer.Length];
 		
 		Color refCol = aBorderColor;
+		// A seed on the border fills nothing.
+		if(readBuffer[aX + aY * w] == refCol) return;
 
 		Queue<Point> nextPoints = new Queue<Point>();
 		nextPoints.Enqueue(new Point(aX, aY));
@@ -312,7 +316,7 @@ public static class TextureUtils {
 				fraction += dy;
 				buffer[x0 + y0 * bufferWidth] = col;
 				buffer[x0 + x2 + (y0 + y2) * bufferWidth] = col2;
-				buffer[x0 + x2 + x2 + (y0 + y2 + y2) * bufferWidth] = col2;
+				buffer[x0 + x2 + x2 + (y0 + y2 + y2) * bufferWidth] = col3;
 			}
 		} else {
 			fraction = dx - (dy >> 1);
@@ -545,7 +549,8 @@ public static class TextureUtils {
 		do {
 			X0 += XDir;
 			Y0++;
-			buffer[X0 + Y0 * bufferWidth] = new Color32(0, 0, 0, BaseColor);
+			if(buffer[X0 + Y0 * bufferWidth].a*255 > BaseColor)
+				buffer[X0 + Y0 * bufferWidth] = new Color32(0, 0, 0, BaseColor);
 		} while (--DeltaY != 0);
 		return;
 	}
@@ -578,7 +583,7 @@ public static class TextureUtils {
 			if(buffer[X0 + Y0 * bufferWidth].a*255 > BaseColor + Weighting)
 				buffer[X0 + Y0 * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + Weighting));
 			if(buffer[X0+XDir + Y0 * bufferWidth].a*255 > BaseColor + (Weighting ^ WeightingComplementMask))
-				buffer[X0 + XDir + Y0 * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + ((Weighting*2) ^ WeightingComplementMask)));
+				buffer[X0 + XDir + Y0 * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + (Weighting ^ WeightingComplementMask)));
 		}
 		/* Draw the final pixel, which is always exactly intersected by the line
 		   and so needs no weighting */
@@ -606,7 +611,7 @@ public static class TextureUtils {
 		if(buffer[X0 + Y0 * bufferWidth].a*255 > BaseColor + Weighting)
 			buffer[X0 + Y0 * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + Weighting));
 		if(buffer[X0 + (Y0 + 1) * bufferWidth].a*255 > BaseColor + (Weighting ^ WeightingComplementMask))
-			buffer[X0 + (Y0 + 1) * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + ((Weighting*2) ^ WeightingComplementMask)));
+			buffer[X0 + (Y0 + 1) * bufferWidth] = new Color32(0, 0, 0, (byte)(BaseColor + (Weighting ^ WeightingComplementMask)));
 	}
 	/* Draw the final pixel, which is always exactly intersected by the line
 	   and so needs no weighting */

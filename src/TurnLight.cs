@@ -161,6 +161,7 @@ public class TurnLight : BaseLight
 		}
 		else if (value < 0) //case left
 		{
+			TurnlightRight.enabled = false;
 			TurnlightLeft.enabled = true;
 			TurnlightLeft.intensity = Mathf.Abs(value) * intensityLeft;
 			// The fade amount picks the texture, e.g. 0.5 with 5 left textures gives index 2.
@@ -168,6 +169,7 @@ public class TurnLight : BaseLight
 		}
 		else if (value > 0)
 		{
+			TurnlightLeft.enabled = false;
 			TurnlightRight.enabled = true;
 			TurnlightRight.intensity = Mathf.Abs(value) * intensityRight;
 			sharedLightController.SetTopCookie(currentProfile.RightProfiles[(int)(Mathf.Abs(value) * (currentProfile.RightProfiles.Length - 1))]);

@@ -212,6 +212,8 @@ public class VHDG : BaseLight
 		if (newIndexOncoming > -1 || newIndexAhead > -1)
 		{
 			iTween.StopByName(TWEEN_VHDG_NAME);
+			curveLight.OverrideRotation = rotation;
+			curveLight.DoOverrideRotation = true;
 
 			// When cars come from both sides the current cookie is left unchanged.
 			if (newIndexOncoming > -1 && newIndexAhead > -1) //case 1: both coming in

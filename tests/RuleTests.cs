@@ -34,6 +34,25 @@ public class RuleTests
 		int[,] lit = { { 0, 0 }, { 1, 1 }, { 2, 1 }, { 3, 2 }, { 4, 2 } };
 		for (int i = 0; i < 5; i++) Assert.Equal(Color.red, buffer[lit[i, 0] + lit[i, 1] * 5]);
 		Assert.Equal(Color.clear, buffer[1 + 0 * 5]);
+
+		// The second copy of a shallow line takes the third colour.
+		Color[] copies = new Color[5 * 4];
+		TextureUtils.DrawLine(copies, 5, 0, 0, 4, 1, 0, 1, Color.red, Color.green, Color.blue);
+		Assert.Equal(Color.green, copies[4 + 2 * 5]);
+		Assert.Equal(Color.blue, copies[4 + 3 * 5]);
+
+		// Darker lines: the paired pixel takes the complement of the weighting, and a pixel
+		// already darker than the base keeps its alpha, on diagonal lines too.
+		foreach (int[] line in new[] { new[] { 0, 0, 1, 3, 1, 1 }, new[] { 0, 0, 3, 1, 1, 1 } })
+		{
+			Color[] dark = new Color[4 * 4];
+			for (int i = 0; i < dark.Length; i++) dark[i] = new Color(0, 0, 0, 1);
+			TextureUtils.DrawAntialiasedLineDarker(dark, 4, line[0], line[1], line[2], line[3], 0, 256, 8);
+			Assert.Equal(170, dark[line[4] + line[5] * 4].a * 255, 2);
+		}
+		Color[] diagonal = new Color[3 * 3];
+		TextureUtils.DrawAntialiasedLineDarker(diagonal, 3, 0, 0, 2, 2, 50, 256, 8);
+		Assert.Equal(Color.clear, diagonal[1 + 1 * 3]);
 	}
 
 	[Fact]
@@ -53,6 +72,11 @@ public class RuleTests
 		Assert.Equal(Color.red, border[3 + 1 * 5]);
 		Assert.Equal(Color.clear, border[0]);
 		Assert.Equal(Color.white, border[2]);
+
+		// A seed on the border fills nothing.
+		TextureUtils.FloodFillBorder(border, 5, 2, 1, Color.green, Color.white);
+		TextureUtils.FloodFillBorderSpecial(border, (Color[])border.Clone(), 5, 2, 1, Color.green, Color.white);
+		Assert.Equal(Color.clear, border[0]);
 	}
 
 	[Fact]

@@ -65,5 +65,18 @@ public class SceneEffectTests
 		World.Do("press Button Cam 0");
 		World.Run(1.5f);
 		Assert.False(flare.enabled);
+
+		// A scaled flare at its least distance shows its least brightness.
+		GameObject source = new GameObject("Source");
+		source.AddComponent<LensFlare>();
+		ScaledLensFlare scaled = source.AddComponent<ScaledLensFlare>();
+		scaled.Cam = new GameObject("Eye").transform;
+		scaled.MinDist = 30;
+		scaled.MaxDist = 100;
+		scaled.MinBrightness = 0.2f;
+		scaled.MaxBrightness = 1;
+		source.transform.position = new Vector3(0, 0, 30);
+		World.Run(World.Frame);
+		Assert.Equal(0.2f, source.GetComponent<LensFlare>().brightness, 3);
 	}
 }
