@@ -71,6 +71,8 @@ public class VHDG : BaseLight
 		{
 			trackedObjects = new HashSet<GameObject>();
 		}
+		// Exits went unheard while deactivated; Stay tracks again the cars still inside.
+		trackedObjects.Clear();
 
 		sharedLightController.LightColliderDetector.TriggerEntered += LightTriggerEntered;
 		sharedLightController.LightColliderDetector.TriggerExit += LightTriggerExit;
