@@ -80,7 +80,7 @@ public class RaceTests
 		Assert.True(GameObject.Find("MainCar").GetComponent<Autopilot>().activated);
 		Assert.True(World.Find<UITexture>("Autopilot Sign").enabled);
 
-		// Back into the side within 3 seconds: only 3 seconds in it since then call the rescue.
+		// Back into the side within 3 seconds: the rescue comes only after 3 more seconds in it.
 		GameObject car = GameObject.Find("MainCar");
 		GameObject side = new GameObject("Side");
 		side.tag = "BlockCollider";
