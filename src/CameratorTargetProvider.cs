@@ -34,7 +34,7 @@ public class CameratorTargetProvider : MonoBehaviour {
 
    private void UpdateId () {
       // The clamped value is written back to Id, so Update stops reapplying it.
-      id = Id = (int)Mathf.Clamp (Id, 0, Mathf.Max (Targets.Length, Targets.Length) - 1);
+      id = Id = Mathf.Clamp (Id, 0, Targets.Length - 1);
       camerator.SetCameratorTarget (Targets [id]);
    }
 

@@ -43,7 +43,7 @@ public class DemoAHDG : MonoBehaviour, ISliderChange, ICarMovementInfo {
         value = Mathf.SmoothDamp(value, targetValue, ref valueVelocity, 0.1f, 1f);
 
         Vector3 v = AheadCar.position;
-        v.z = value * (AheadTrafficMaxZ - AheadTrafficMinZ) + AheadTrafficMinZ; ;
+        v.z = value * (AheadTrafficMaxZ - AheadTrafficMinZ) + AheadTrafficMinZ;
         AheadCar.position = v;
 
         v = OncomingCar.position;

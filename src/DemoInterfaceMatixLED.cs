@@ -9,8 +9,6 @@ public class DemoInterfaceMatixLED : DemoInterface {
 
     public override void InitCamerator(Camera cam, GameObject gui) {
         base.InitCamerator(cam, gui);
-        GameObject go = GameObject.Find("Label Licht");
-        UILabel l = GameObject.Find("Label Licht").GetComponent<UILabel>();
         // Needs a "Label Licht" object with a UILabel in the loaded GUI.
         demoMatrixLED.Label = GameObject.Find("Label Licht").GetComponent<UILabel>();
     }

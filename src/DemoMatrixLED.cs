@@ -36,7 +36,7 @@ public class DemoMatrixLED : MonoBehaviour, ISliderChange, ICarMovementInfo {
 
     private void Init() {
         mylight = (BaseLight) Car.GetComponent(typeof(MatrixLED));
-        carMatrixLED = Car.gameObject.GetComponent<MatrixLED>();
+        carMatrixLED = Car.GetComponent<MatrixLED>();
     }
 
     public void OnSliderChanged(float f) {

@@ -41,7 +41,7 @@ public class DemoSceneLoader : SceneLoader, IDemo {
 
             GameObject g = null;
             if (GameObject.Find("Demo GUI start") != null) {
-                g = GameObject.Find("Demo GUI start").gameObject;
+                g = GameObject.Find("Demo GUI start");
 
             }
 

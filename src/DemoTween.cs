@@ -50,8 +50,7 @@ public class DemoTween : MonoBehaviour, ISliderChange, ICarMovementInfo, ICarSig
     private void Start() {
         // CarSignalsInfo must carry an ICarSignalsInfo component; the label reads it every frame.
         carSignalsInfo =(ICarSignalsInfo) CarSignalsInfo.GetComponent(typeof(ICarSignalsInfo));
-        Vector3[] nodes = iTweenPath.GetPath(TweenPath.pathName);
-        this.nodes = nodes;
+        nodes = iTweenPath.GetPath(TweenPath.pathName);
 
         blankGameObject1 = new GameObject("demoBlank1");
         prevTransform = blankGameObject1.transform;

@@ -423,12 +423,12 @@ public class GameManager : MonoBehaviour
 		
 		if(TargetGo != null)
 		{
-			TargetGo.GetComponent<ToggleFernlicht>().TargetLightManager = this.lightManager;
+			TargetGo.TargetLightManager = this.lightManager;
 		}
 		
 		if(TargetGo != null)
 		{
-			TargetGo.GetComponent<ToggleFernlicht>().SetAutomaticMode(!this.lightManager.HasManualHighBeam );
+			TargetGo.SetAutomaticMode(!this.lightManager.HasManualHighBeam );
 		}
 		
 	}
@@ -945,7 +945,7 @@ public class GameManager : MonoBehaviour
 	{
 		this.messageLabel.text = message;
 		// The length is taken in whole seconds.
-		this.messageFade = (int)length;
+		this.messageFade = length;
 	}
 	
 	public void LaneBonusKeepAlive()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Scene-wide language state and text lookup; other scripts reach it through the static instance
@@ -21,13 +20,13 @@ public class LanguageManager : MonoBehaviour {
             switch (value)
             {
                 case SystemLanguage.German:
-                    this.currentLanguagePrefix = string.Empty;;
+                    this.currentLanguagePrefix = string.Empty;
                     break;
                 case SystemLanguage.English:
-                    this.currentLanguagePrefix = "en_";;
+                    this.currentLanguagePrefix = "en_";
                     break;
                 case SystemLanguage.Chinese:
-                    this.currentLanguagePrefix = "cn_";;
+                    this.currentLanguagePrefix = "cn_";
                     break;
 
                 // Any other language keeps the previous prefix unchanged.

@@ -34,7 +34,7 @@ public class MoveObjectArray : MonoBehaviour {
 			objs[i].name = this.gameObject.name;
 			// The copies must not carry this script, or each would clone itself again in its own
 			// Start.
-			Destroy(objs[i].gameObject.GetComponent<MoveObjectArray>());
+			Destroy(objs[i].GetComponent<MoveObjectArray>());
 			objs[i].transform.parent = this.gameObject.transform.parent;
 			
 			objs[i].transform.position = this.gameObject.transform.position;

@@ -47,7 +47,7 @@ public class MoveObjectArrayCircle : MonoBehaviour {
 			
 			GameObject go = Instantiate(this.gameObject) as GameObject;
 			// Removing the script from each copy keeps the copies from cloning again.
-			Destroy(go.gameObject.GetComponent<MoveObjectArrayCircle>());
+			Destroy(go.GetComponent<MoveObjectArrayCircle>());
 			go.transform.parent = this.gameObject.transform.parent;
 			
 			go.transform.position = this.gameObject.transform.position;

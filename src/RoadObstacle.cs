@@ -83,8 +83,7 @@ using System.Collections.Generic;
 		obst.transform.parent=obstacleParent.transform;
 		// An entry without an anchor gives the obstacle back to the pool and places nothing.
 		try{
-				Vector3 testPos = availableAnchors[selected].position;
-				obst.transform.position = testPos;
+				obst.transform.position = availableAnchors[selected].position;
 				obst.transform.rotation = availableAnchors [selected].rotation;
 				obst.transform.localScale = availableAnchors [selected].localScale;
 			}catch{

@@ -90,8 +90,7 @@ public class ShowScore : MonoBehaviour
 				}
 				
 				string fixText1 = string.Empty;
-				string LongName = thisSceneLoader.CurrentSceneName.ToString();
-				switch(LongName)
+				switch(thisSceneLoader.CurrentSceneName)
 				{
 					case "Demo GUI start": fixText1= " "; break;
 					// The German key is passed to LanguageManager, which returns the shown text.

@@ -38,7 +38,7 @@ public class SliderManager : MonoBehaviour
 		
 		if(LightButton != null)
 		{
-			((DemoButton)LightButton.GetComponent<DemoButton>()).LightStatus = true;
+			LightButton.GetComponent<DemoButton>().LightStatus = true;
 		}
 	}
 }

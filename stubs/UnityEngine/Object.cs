@@ -348,9 +348,3 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string item) { } }
 }
-
-// LanguageManager imports this namespace; nothing in it is called.
-namespace UnityEngine.UI
-{
-	internal static class Namespace { }
-}
