@@ -84,7 +84,7 @@ public class Autopilot : MonoBehaviour
 		output += "Position: " + currentSegment +":"+ currentStage +"\n";
         targetAngle = 0;
 
-		Vector3 xzImed = Vector3.right + Vector3.forward;
+		Vector3 xzPlane = Vector3.right + Vector3.forward;
 
         // Find target direction and distance
         Vector3 target = Vector3.forward;
@@ -158,7 +158,7 @@ public class Autopilot : MonoBehaviour
 					}
                 }
 				Debug.DrawRay(transform.position + roadSearchDistance, Vector3.down * hit.distance, Color.cyan);
-				Debug.DrawLine(Vector3.Scale(transform.position + roadSearchDistance, xzImed), Vector3.Scale(target, xzImed), Color.white);
+				Debug.DrawLine(Vector3.Scale(transform.position + roadSearchDistance, xzPlane), Vector3.Scale(target, xzPlane), Color.white);
 
                 // Measured from the probe point, so an angle beyond 90 degrees means the waypoint
                 // has fallen behind the probe and the next one is taken.

@@ -231,15 +231,14 @@ public class GameManager : MonoBehaviour
 			output += "Light[" + i + "]: " + GameState.instance.route[i].lightMode.ToString() + "\n";
 		}
 		
-		// The value is in seconds despite its name. Example: 83.456 s shows 01, 23, 45, with the
-		// last field in hundredths.
-		float msec = (float)GetElapsedTimeInMilliseconds() / 1000f; 
-        int minutes = Mathf.FloorToInt(msec / 60F);
-        int seconds = Mathf.FloorToInt(msec % 60);
-        int miliseconds = Mathf.FloorToInt((msec % 1) * 100);
+		// Example: 83.456 s shows 01, 23, 45, with the last field in hundredths.
+		float elapsedSeconds = (float)GetElapsedTimeInMilliseconds() / 1000f; 
+        int minutes = Mathf.FloorToInt(elapsedSeconds / 60F);
+        int seconds = Mathf.FloorToInt(elapsedSeconds % 60);
+        int hundredths = Mathf.FloorToInt((elapsedSeconds % 1) * 100);
         timeMinutesLabel.text = string.Format("{0:00}", minutes);
         timeSecondsLabel.text = string.Format("{0:00}", seconds);
-        timeMilisecondsLabel.text = string.Format("{0:00}", miliseconds);
+        timeMilisecondsLabel.text = string.Format("{0:00}", hundredths);
 		
 		
 		
@@ -419,16 +418,16 @@ public class GameManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0f);
 		
-		ToggleFernlicht TargetGo = FindObjectOfType(typeof(ToggleFernlicht)) as ToggleFernlicht;
+		ToggleFernlicht toggleFernlicht = FindObjectOfType(typeof(ToggleFernlicht)) as ToggleFernlicht;
 		
-		if(TargetGo != null)
+		if(toggleFernlicht != null)
 		{
-			TargetGo.TargetLightManager = this.lightManager;
+			toggleFernlicht.TargetLightManager = this.lightManager;
 		}
 		
-		if(TargetGo != null)
+		if(toggleFernlicht != null)
 		{
-			TargetGo.SetAutomaticMode(!this.lightManager.HasManualHighBeam );
+			toggleFernlicht.SetAutomaticMode(!this.lightManager.HasManualHighBeam );
 		}
 		
 	}

@@ -247,14 +247,14 @@ public class Player : MonoBehaviour
         Vector3 lineDir = (waypointsR[waypointsR.Length - 1].transform.position - waypointsR[0].transform.position).normalized;
         Vector3 fwd = transform.forward;
         // Looks for the waypoint about max(speed - 10, 25) units away along the road's direction.
-        float velocity = autopilot.currentSpeed - 10; // subjective acceptable distance
-        if (velocity < 25) velocity = 25;
+        float acceptableDistance = autopilot.currentSpeed - 10;
+        if (acceptableDistance < 25) acceptableDistance = 25;
         for (int i = 0; i < waypointsR.Length; i++)
         {
             wpDir = waypointsR[i].transform.position - transform.position;
 
             
-            tempDistance = Mathf.Abs(wpDir.magnitude - velocity);
+            tempDistance = Mathf.Abs(wpDir.magnitude - acceptableDistance);
                 if (tempDistance < minDistance &&
                     Vector3.Dot(wpDir.normalized, lineDir) > 0f)
                 {
@@ -350,11 +350,11 @@ public class Player : MonoBehaviour
         {
             Vector3 inDirection = hit.point - transform.position;
             Vector3 refledctedVector = Vector3.Reflect(inDirection, hit.normal);
-            int resultingDirection = autopilot.GetCurrentWaypointId() - 1;
-            if (resultingDirection < 0) resultingDirection = 0;
-            transform.rotation = Quaternion.LookRotation(Vector3.Lerp(roadController.waypointsR[resultingDirection].transform.position - transform.position, refledctedVector, 0.5f));
+            int waypointIndex = autopilot.GetCurrentWaypointId() - 1;
+            if (waypointIndex < 0) waypointIndex = 0;
+            transform.rotation = Quaternion.LookRotation(Vector3.Lerp(roadController.waypointsR[waypointIndex].transform.position - transform.position, refledctedVector, 0.5f));
             Debug.DrawRay(transform.position, refledctedVector, Color.red, 5.0f);
-            Debug.DrawLine(transform.position, roadController.waypointsR[resultingDirection].transform.position, Color.green, 5.0f);
+            Debug.DrawLine(transform.position, roadController.waypointsR[waypointIndex].transform.position, Color.green, 5.0f);
         }
     }
 

@@ -125,10 +125,10 @@ public class SceneLoader : MonoBehaviour
         if (this.screenblanker != null)
         {
             // The load starts once the blanker has faded in. TweenAlpha's finish callback receives
-            // only the tweener, so the name is kept here for Dings.
+            // only the tweener, so the name is kept here for OnBlankerFadedIn.
             tweenWaitingName = name;
             TweenAlpha ta = TweenAlpha.Begin(this.screenblanker, 0.2f, 1);
-            ta.onFinished = Dings;
+            ta.onFinished = OnBlankerFadedIn;
         }
 
 		// Authentication runs only on the first scene request.
@@ -143,7 +143,7 @@ public class SceneLoader : MonoBehaviour
         }
     }
 
-    private void Dings(UITweener tween)
+    private void OnBlankerFadedIn(UITweener tween)
     {
         StartCoroutine(LoadSceneAsync(tweenWaitingName));
     }
