@@ -112,7 +112,8 @@ public class SceneLoader : MonoBehaviour
         }
         if (asyncOp != null)
         {
-            waitingSceneName = name;
+            // A request for the scene being loaded is served by that load.
+            waitingSceneName = name == loadingSceneName ? null : name;
             return;
         }
 
@@ -125,10 +126,15 @@ public class SceneLoader : MonoBehaviour
         if (this.screenblanker != null)
         {
             // The load starts once the blanker has faded in. TweenAlpha's finish callback receives
-            // only the tweener, so the name is kept here for OnBlankerFadedIn.
+            // only the tweener, so the name is kept here for OnBlankerFadedIn. A request while
+            // this loader's fade-in runs changes only the name and does not restart the fade.
             tweenWaitingName = name;
-            TweenAlpha ta = TweenAlpha.Begin(this.screenblanker, 0.2f, 1);
-            ta.onFinished = OnBlankerFadedIn;
+            TweenAlpha ta = this.screenblanker.GetComponent<TweenAlpha>();
+            if (ta == null || !ta.enabled || ta.onFinished != OnBlankerFadedIn)
+            {
+                ta = TweenAlpha.Begin(this.screenblanker, 0.2f, 1);
+                ta.onFinished = OnBlankerFadedIn;
+            }
         }
 
 		// Authentication runs only on the first scene request.

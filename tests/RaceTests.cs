@@ -95,6 +95,24 @@ public class RaceTests
 		Assert.True(World.RunUntil(() => !car.GetComponent<Autopilot>().enabled, 2));
 	}
 
+	[Fact]
+	public void ACarLongOffTheRoadGoesBackToTheStartScreenOnce()
+	{
+		Race();
+		World.Run(4);
+		int loads = 0;
+		World.Find<SceneLoader>("SceneLoader").LoadingCompleted += () => loads++;
+		// No road under the car any more: past 6 s the autopilot asks for the start screen every frame.
+		foreach (Collider c in Object.FindSceneObjectsOfType(typeof(Collider)))
+		{
+			if (c.gameObject.layer == LayerMask.NameToLayer("TopLightPotentiallyLit")) c.gameObject.layer = 0;
+		}
+		Assert.True(World.RunUntil(() => GameObject.Find("StartScreen") != null, 10));
+		World.Run(1);
+		Assert.Null(GameObject.Find("Game"));
+		Assert.Equal(1, loads);
+	}
+
 	// A piece on the road layer across the road ahead of the car.
 	static GameObject Piece(Transform car)
 	{
